@@ -17,7 +17,7 @@ public class AdmobAdController2 : AdmobAdController
     private Dictionary<string, AdmobInterstitial> interstitialDict;
 
     /// <summary>
-    /// Builds one banner wrapper per BANNER placement and one interstitial wrapper per VIDEO
+    /// Builds one banner wrapper per BANNER placement and one interstitial wrapper per INTERSTITIAL
     /// placement; no ad is requested here, loading starts only on the Cache or Show calls.
     /// </summary>
     public override void Init(AdnetworkConfig adnetworkConfig)
@@ -40,10 +40,10 @@ public class AdmobAdController2 : AdmobAdController
         //Interstisial
         foreach (AdnetworkPlacement placement in admobAdConfig.placements)
         {
-            if (placement.adType == PELNODORAdManager.AdType.VIDEO)
+            if (placement.adType == PELNODORAdManager.AdType.INTERSTITIAL)
             {
                 AdmobInterstitial admobInterstitialAd = new AdmobInterstitial(placement, this);
-                // Same rule as banners: a repeated VIDEO placement name throws here.
+                // Same rule as banners: a repeated INTERSTITIAL placement name throws here.
                 interstitialDict.Add(placement.name, admobInterstitialAd);
             }
         }

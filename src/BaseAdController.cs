@@ -126,17 +126,13 @@ public class BaseAdController : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The rewarded parameter hides the field, so the final assignment resets only the parameter
-    /// and the field keeps its value.
-    /// </summary>
     public void OnRewardVideoClosed(AdNetwork adnetwork, string placement, bool rewarded)
     {
         if (onRewardVideoClosed != null)
         {
             onRewardVideoClosed(adnetwork, placement, rewarded);
         }
-        rewarded = false;
+        this.rewarded = false;
     }
 
     public void OnRewardVideoCached(AdNetwork adnetwork, string placement)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -14,4 +15,63 @@ public enum BaseButtonEventType
     MouseUp,
     BeginDrag,
     EndDrag,
+}
+
+/// <summary>
+/// A pointer-driven button: AddListener registers a callback for one event type, and each pointer
+/// event raises the callbacks of its type.
+/// </summary>
+public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler, IPointerEnterHandler,
+	IPointerExitHandler, IDragHandler, IBeginDragHandler, IEndDragHandler
+{
+	readonly Dictionary<BaseButtonEventType, BaseButtonEvent> _listeners = new Dictionary<BaseButtonEventType, BaseButtonEvent>();
+
+	public void AddListener(BaseButtonEvent listener, BaseButtonEventType type = BaseButtonEventType.Click)
+	{
+		BaseButtonEvent current;
+		_listeners.TryGetValue(type, out current);
+		_listeners[type] = current + listener;
+	}
+
+	void Raise(BaseButtonEventType type)
+	{
+		BaseButtonEvent listener;
+		if (_listeners.TryGetValue(type, out listener))
+			listener();
+	}
+
+	public void OnPointerClick(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.Click);
+	}
+
+	public void OnPointerUp(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.MouseUp);
+	}
+
+	public void OnPointerEnter(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.MouseEnter);
+	}
+
+	public void OnPointerExit(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.MouseExit);
+	}
+
+	public void OnDrag(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.Drag);
+	}
+
+	public void OnBeginDrag(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.BeginDrag);
+	}
+
+	public void OnEndDrag(PointerEventData eventData)
+	{
+		Raise(BaseButtonEventType.EndDrag);
+	}
 }

@@ -582,7 +582,7 @@ public class Controller : MonoBehaviour
             }
 
             var euler = _meshTransform.localEulerAngles;
-            euler.x = Mathf.LerpAngle(_meshTransform.localEulerAngles.x, InterfaceUtilily.Remap(axis, -1f, 1f, -maxTilt, maxTilt), Time.deltaTime * 5f);
+            euler.x = Mathf.LerpAngle(_meshTransform.localEulerAngles.x, HandyUtilities.Helper.Remap(axis, -1f, 1f, -maxTilt, maxTilt), Time.deltaTime * 5f);
             _meshTransform.localEulerAngles = euler;
 
             // Holding one direction adds seconds. A reversal drains 10x that frame's time once,
@@ -714,11 +714,11 @@ public class Controller : MonoBehaviour
 	{
 		public Rigidbody body;
 		public ParticleSystem[] particles;
-		PositionData3 pos;
+		HandyUtilities.PositionSaver pos;
 		public GorePart(Rigidbody body)
 		{
 			this.body = body;
-			pos = new PositionData3(body.transform);
+			pos = new HandyUtilities.PositionSaver(body.transform);
 			particles = body.GetComponentsInChildren<ParticleSystem>();
 		}
 		public void Rip()

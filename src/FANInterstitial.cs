@@ -24,9 +24,9 @@ public class FANInterstitial
     {
         // Disposes the old ad before replacing it so repeated caching does not keep several SDK
         // ads alive.
-        if (interstitialAd != null)
+        if (this.interstitialAd != null)
         {
-            interstitialAd.Dispose();
+            this.interstitialAd.Dispose();
         }
         InterstitialAd interstitialAd = new InterstitialAd(placement.unitId);
         this.interstitialAd = interstitialAd;

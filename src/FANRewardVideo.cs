@@ -22,9 +22,9 @@ public class FANRewardVideo
     public void CacheRewardedVideo()
     {
         // Old ad is disposed first so only one SDK rewarded ad exists per instance.
-        if (rewardedVideoAd != null)
+        if (this.rewardedVideoAd != null)
         {
-            rewardedVideoAd.Dispose();
+            this.rewardedVideoAd.Dispose();
         }
         RewardedVideoAd rewardedVideoAd = new RewardedVideoAd(placement.unitId);
         this.rewardedVideoAd = rewardedVideoAd;

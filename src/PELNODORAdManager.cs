@@ -853,9 +853,7 @@ public class PELNODORAdManager : MonoBehaviour
 							bool placementExist = false;
 							foreach (BaseAdController baseAdController in rewardVideoAdControllers)
 							{
-								// The lookup uses the closed placement's name, not the placement
-								// of the request being checked.
-								AdnetworkPlacement adnetworkPlacement = baseAdController.GetAdnetworkByPlacement(placement, AdType.REWARD_VIDEO);
+								AdnetworkPlacement adnetworkPlacement = baseAdController.GetAdnetworkByPlacement(pelnodorAdRequest.placement, AdType.REWARD_VIDEO);
 								if(baseAdController.IsRewardVideoReady(adnetworkPlacement))
 								{
 									placementExist = true;

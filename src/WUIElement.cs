@@ -83,7 +83,7 @@ public class WUIElement : MonoBehaviour
 
         // The layout is rebuilt from the main camera's size every time, so it follows aspect or
         // zoom changes.
-        var cameraBounds = Camera.main.GetSize();
+        var cameraBounds = CameraMovement.cameraSize;
         var halfBounds = cameraBounds / 2;
 
         var pos = transform.localPosition;
