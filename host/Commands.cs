@@ -22,16 +22,18 @@ public static class Commands
 		string[] args = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 		if (args.Length == 0)
 			return;
+		// Paths may hold spaces ("Main Camera/WorldUI"): they take the rest of the line.
+		string path = string.Join(" ", args.Skip(1));
 		switch (args[0])
 		{
 			case "wait":
 				Wait(Number(args, 1, 1f));
 				break;
 			case "click":
-				var target = Find(args[1]);
+				var target = Find(path);
 				if (target == null || !target.activeInHierarchy)
 				{
-					output.WriteLine("no active object at " + args[1]);
+					output.WriteLine("no active object at " + path);
 					return;
 				}
 				EngineHost.Click(target);
@@ -56,12 +58,12 @@ public static class Commands
 				PrintScreen(output);
 				break;
 			case "find":
-				var found = Find(args[1]);
+				var found = Find(path);
 				if (found == null)
-					output.WriteLine("nothing at " + args[1]);
+					output.WriteLine("nothing at " + path);
 				else
 					output.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} position {1} rotation {2} active {3}",
-						args[1], found.transform.position, found.transform.eulerAngles, found.activeInHierarchy));
+						path, found.transform.position, found.transform.eulerAngles, found.activeInHierarchy));
 				break;
 			case "scene":
 				EngineHost.LoadScene(args[1]);
@@ -122,7 +124,9 @@ public static class Commands
 	static void PrintScreen(TextWriter output)
 	{
 		foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>())
-			output.WriteLine("text " + PathOf(text.transform) + ": " + text.text);
+			output.WriteLine("text " + PathOf(text.transform) + ": " + text.text.Replace("\n", "\\n"));
+		foreach (var lifebar in UnityEngine.Object.FindObjectsOfType<Lifebar>())
+			output.WriteLine("hearts " + lifebar.hearts.Count(h => h.activeSelf));
 		foreach (var panel in UnityEngine.Object.FindObjectsOfType<DUI.DUIPanel>())
 			if (!panel.hidden)
 				output.WriteLine("panel " + PathOf(panel.transform));

@@ -18,12 +18,15 @@ public static class Program
 				case "--platform": EngineHost.Platform = args[++i]; break;
 				case "--language": EngineHost.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
+				case "--remote-config": Firebase.RemoteConfig.FirebaseRemoteConfig.SettingsPath = Path.GetFullPath(args[++i]); break;
 				default: scene = args[i]; break;
 			}
 		}
 		if (EngineHost.DataPath == null)
 			EngineHost.DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "hoverboard-game");
 		Directory.CreateDirectory(EngineHost.DataPath);
+		// The game's shipped data (Data/...) is addressed relative to the program's folder.
+		Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 		Scenes.Register();
 		EngineHost.LoadScene(scene);
 		Commands.Wait(Commands.FrameTime);

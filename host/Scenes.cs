@@ -22,7 +22,7 @@ public static partial class Scenes
 		var anim = splash.AddComponent<SplashAnim>();
 		splash.AddComponent<AudioSource>().clip = Clip("splash");
 		Node("Logo", splash.transform).SetActive(false);
-		Label("Text", splash.transform, "PELNODOR Games").gameObject.SetActive(false);
+		Label("Text", splash.transform, "Games").gameObject.SetActive(false);
 		// The splash animation's event calls LoadMainScene when it ends.
 		var loader = splash.AddComponent<Splash>();
 		loader.Invoke("LoadMainScene", 1f);
@@ -57,6 +57,7 @@ public static partial class Scenes
 	{
 		var button = Rect(name, parent).gameObject.AddComponent<Button>();
 		button.gameObject.AddComponent<Image>();
+		Label("Text", button.transform);
 		if (onClick != null)
 			button.onClick.AddListener(onClick);
 		return button;

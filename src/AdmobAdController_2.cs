@@ -412,12 +412,13 @@ public class AdmobBannerView
     {
         if(bannerView != null)
         {
-            // The reference stays set after Destroy, so a later Hide or Show still calls into the
-            // destroyed view.
+            // The reference stays set after Destroy; loaded is cleared, so the next show loads
+            // a new view.
             bannerView.Destroy();
         }
             
         bannerVisible = false;
+        loaded = false;
     }
     
     public void HideBanner()

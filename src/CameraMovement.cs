@@ -72,6 +72,7 @@ public class CameraMovement : MonoBehaviour
         _savedSize = new Vector3(_cam.orthographicSize * _cam.aspect * 2, _cam.orthographicSize * 2);
         SetSize(_cam.orthographicSize);
         defSize = _cam.orthographicSize;
+        _bounds = new Bounds(_groundCenter, groundBounds);
     }
 
     public void MoveDepth(float depth)

@@ -192,8 +192,8 @@ public class CustomCrossPromo : MonoBehaviour
                         PlayerPrefs.SetInt("currentFrequency", 1);
                         PlayerPrefs.SetInt("LastIndex", indexList[0]);
                     }
-
-                    PlayerPrefs.SetInt("currentFrequency", currentFrequency);
+                    else
+                        PlayerPrefs.SetInt("currentFrequency", currentFrequency);
                     break;
 
                 }
@@ -208,8 +208,8 @@ public class CustomCrossPromo : MonoBehaviour
                         PlayerPrefs.SetInt("currentFrequency", 1);
                         PlayerPrefs.SetInt("LastIndex", indexList[i]);
                     }
-
-                    PlayerPrefs.SetInt("currentFrequency", currentFrequency);
+                    else
+                        PlayerPrefs.SetInt("currentFrequency", currentFrequency);
                     break;
 
                 }

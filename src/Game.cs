@@ -219,6 +219,8 @@ public class Game : MonoBehaviour
 			EventManager.onNewBestScored.RaiseEvent(score);
 		}
 		SaveGame();
+		// What the game over share sends with the snapshot.
+		UI.shareMessage = "I scored " + score + "!";
 		if (gameOver)
 		{
 			Instance.StartCoroutine(Instance.GameOver(1f));

@@ -13,14 +13,21 @@ public static class AppLovin
 		listenerName = gameObjectName;
 	}
 
+	// A fresh SDK: nothing loaded.
 	public static void InitializeSdk()
 	{
 		initialized = true;
+		interstitialLoaded = false;
+		rewardedLoaded = false;
 	}
 
 	// Events reach the listener object by name as a Unity message.
 	static void Deliver(string ev)
 	{
+		if (ev.StartsWith("DISPLAYED") || ev.StartsWith("HIDDEN"))
+		{
+			Debug.Log("AppLovin ad " + (ev.StartsWith("HIDDEN") ? "closed: " : "opened: ") + ev);
+		}
 		GameObject listener = GameObject.Find(listenerName);
 		if (listener != null)
 		{

@@ -53,7 +53,12 @@ namespace AudienceNetwork
 				return false;
 			}
 			loaded = false;
-			EngineHost.Later(() => DidClose());
+			Debug.Log("Audience Network " + GetType().Name + " opened: " + placementId);
+			EngineHost.Later(() =>
+			{
+				Debug.Log("Audience Network " + GetType().Name + " closed: " + placementId);
+				DidClose();
+			});
 			return true;
 		}
 

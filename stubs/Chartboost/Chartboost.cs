@@ -35,6 +35,7 @@ namespace ChartboostSDK
 	{
 		static Action<bool> initializeHandlers;
 		static bool initialized;
+		static GameObject sdkObject;
 		static HashSet<string> interstitials = new HashSet<string>();
 		static HashSet<string> rewardedVideos = new HashSet<string>();
 
@@ -44,6 +45,10 @@ namespace ChartboostSDK
 		{
 			add
 			{
+				if (sdkObject == null)
+				{
+					Start();
+				}
 				initializeHandlers += value;
 				EngineHost.Later(() =>
 				{
@@ -59,6 +64,26 @@ namespace ChartboostSDK
 				initializeHandlers -= value;
 			}
 		}
+		// The SDK's own scene object; when it is gone (a new game), the SDK starts fresh.
+		static void Start()
+		{
+			sdkObject = new GameObject("Chartboost");
+			UnityEngine.Object.DontDestroyOnLoad(sdkObject);
+			initializeHandlers = null;
+			initialized = false;
+			interstitials.Clear();
+			rewardedVideos.Clear();
+			didCacheInterstitial = null;
+			didFailToLoadInterstitial = null;
+			didDisplayInterstitial = null;
+			didCloseInterstitial = null;
+			didCacheRewardedVideo = null;
+			didFailToLoadRewardedVideo = null;
+			didDisplayRewardedVideo = null;
+			didCompleteRewardedVideo = null;
+			didCloseRewardedVideo = null;
+		}
+
 		public static event Action<CBLocation> didCacheInterstitial;
 		public static event Action<CBLocation, CBImpressionError> didFailToLoadInterstitial;
 		public static event Action<CBLocation> didDisplayInterstitial;
@@ -123,8 +148,13 @@ namespace ChartboostSDK
 			}
 			EngineHost.Later(() =>
 			{
+				Debug.Log("Chartboost interstitial opened: " + location);
 				didDisplayInterstitial?.Invoke(location);
-				EngineHost.Later(() => didCloseInterstitial?.Invoke(location));
+				EngineHost.Later(() =>
+				{
+					Debug.Log("Chartboost interstitial closed: " + location);
+					didCloseInterstitial?.Invoke(location);
+				});
 			});
 		}
 
@@ -136,11 +166,16 @@ namespace ChartboostSDK
 			}
 			EngineHost.Later(() =>
 			{
+				Debug.Log("Chartboost rewarded video opened: " + location);
 				didDisplayRewardedVideo?.Invoke(location);
 				EngineHost.Later(() =>
 				{
 					didCompleteRewardedVideo?.Invoke(location, 1);
-					EngineHost.Later(() => didCloseRewardedVideo?.Invoke(location));
+					EngineHost.Later(() =>
+					{
+						Debug.Log("Chartboost rewarded video closed: " + location);
+						didCloseRewardedVideo?.Invoke(location);
+					});
 				});
 			});
 		}

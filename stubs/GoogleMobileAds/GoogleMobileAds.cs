@@ -9,6 +9,8 @@ namespace GoogleMobileAds.Api
 		public static void Initialize(string appId)
 		{
 			Debug.Log("MobileAds.Initialize: " + appId);
+			// A fresh SDK: the shared rewarded ad holds no handlers and no ad.
+			RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
 		}
 	}
 
@@ -110,8 +112,13 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 			EngineHost.Later(() =>
 			{
+				Debug.Log("AdMob interstitial opened: " + adUnitId);
 				OnAdOpening?.Invoke(this, EventArgs.Empty);
-				EngineHost.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+				EngineHost.Later(() =>
+				{
+					Debug.Log("AdMob interstitial closed: " + adUnitId);
+					OnAdClosed?.Invoke(this, EventArgs.Empty);
+				});
 			});
 		}
 
@@ -124,7 +131,7 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
-		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+		public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -135,14 +142,16 @@ namespace GoogleMobileAds.Api
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
 
 		bool loaded;
+		string adUnitId;
 
-		RewardBasedVideoAd()
+		internal RewardBasedVideoAd()
 		{
 		}
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
-			AdLoader.Load(adUnitId, () => true,
+			this.adUnitId = adUnitId;
+			AdLoader.Load(adUnitId, () => Instance == this,
 				() => { loaded = true; OnAdLoaded?.Invoke(this, EventArgs.Empty); },
 				args => { loaded = false; OnAdFailedToLoad?.Invoke(this, args); });
 		}
@@ -162,12 +171,17 @@ namespace GoogleMobileAds.Api
 			loaded = false;
 			EngineHost.Later(() =>
 			{
+				Debug.Log("AdMob rewarded video opened: " + adUnitId);
 				OnAdOpening?.Invoke(this, EventArgs.Empty);
 				OnAdStarted?.Invoke(this, EventArgs.Empty);
 				EngineHost.Later(() =>
 				{
 					OnAdRewarded?.Invoke(this, new Reward { Type = "coins", Amount = 1 });
-					EngineHost.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+					EngineHost.Later(() =>
+					{
+						Debug.Log("AdMob rewarded video closed: " + adUnitId);
+						OnAdClosed?.Invoke(this, EventArgs.Empty);
+					});
 				});
 			});
 		}
@@ -207,6 +221,7 @@ namespace GoogleMobileAds.Api
 
 		public void Destroy()
 		{
+			Debug.Log("AdMob banner destroyed: " + adUnitId + " at " + position);
 			destroyed = true;
 		}
 	}

@@ -22,6 +22,7 @@ namespace UnityEngine.Advertisements
 		// Initialized on the next frame when the game id is non-empty.
 		public static void Initialize(string gameId)
 		{
+			initialized = false;
 			EngineHost.Later(() => initialized = !string.IsNullOrEmpty(gameId));
 		}
 
@@ -34,8 +35,10 @@ namespace UnityEngine.Advertisements
 		public static void Show(string placementId, ShowOptions showOptions)
 		{
 			ShowResult result = IsReady(placementId) ? ShowResult.Finished : ShowResult.Failed;
+			Debug.Log("Unity Ads video opened: " + placementId);
 			EngineHost.Later(() => EngineHost.Later(() =>
 			{
+				Debug.Log("Unity Ads video closed: " + placementId + " (" + result + ")");
 				if (showOptions != null && showOptions.resultCallback != null)
 				{
 					showOptions.resultCallback(result);

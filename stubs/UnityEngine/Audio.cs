@@ -26,9 +26,11 @@ namespace UnityEngine
 		public void Pause() { isPlaying = false; }
 		public void UnPause() { isPlaying = true; }
 
-		static void Log(AudioClip clip)
+		// A muted source plays unheard.
+		void Log(AudioClip clip)
 		{
-			Debug.Log("Play: " + (clip != null ? clip.name : "null"));
+			if (!mute)
+				Debug.Log("Play: " + (clip != null ? clip.name : "null"));
 		}
 	}
 }
