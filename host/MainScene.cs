@@ -161,7 +161,7 @@ public static partial class Scenes
 		settings.effectsButton = Button("effects", settings.transform);
 		settings.backButton = Button("back", settings.transform);
 
-		Label("title", Rect("logo", t, 600f, 300f), "TWISTY BOARD");
+		Label("title", Rect("logo", t, 600f, 300f), "LOGO");
 		var background = Rect("background_image", t, 1080f, 1920f);
 		background.gameObject.AddComponent<Image>().color = new Color(0.1f, 0.1f, 0.2f);
 		background.gameObject.AddComponent<Button>();

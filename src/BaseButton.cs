@@ -18,11 +18,10 @@ public enum BaseButtonEventType
 }
 
 /// <summary>
-/// A pointer-driven button: AddListener registers a callback for one event type, and each pointer
-/// event raises the callbacks of its type.
+/// A pointer-driven button: AddListener registers a callback for one event type, and a click or a
+/// pointer up raises the callbacks of its type.
 /// </summary>
-public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler, IPointerEnterHandler,
-	IPointerExitHandler, IDragHandler, IBeginDragHandler, IEndDragHandler
+public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler
 {
 	readonly Dictionary<BaseButtonEventType, BaseButtonEvent> _listeners = new Dictionary<BaseButtonEventType, BaseButtonEvent>();
 
@@ -48,30 +47,5 @@ public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler
 	public void OnPointerUp(PointerEventData eventData)
 	{
 		Raise(BaseButtonEventType.MouseUp);
-	}
-
-	public void OnPointerEnter(PointerEventData eventData)
-	{
-		Raise(BaseButtonEventType.MouseEnter);
-	}
-
-	public void OnPointerExit(PointerEventData eventData)
-	{
-		Raise(BaseButtonEventType.MouseExit);
-	}
-
-	public void OnDrag(PointerEventData eventData)
-	{
-		Raise(BaseButtonEventType.Drag);
-	}
-
-	public void OnBeginDrag(PointerEventData eventData)
-	{
-		Raise(BaseButtonEventType.BeginDrag);
-	}
-
-	public void OnEndDrag(PointerEventData eventData)
-	{
-		Raise(BaseButtonEventType.EndDrag);
 	}
 }

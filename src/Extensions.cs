@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class Extensions
@@ -12,11 +11,6 @@ public static class Extensions
 	public static T Random<T>(this T[] array)
 	{
 		return array[UnityEngine.Random.Range(0, array.Length)];
-	}
-
-	public static T Random<T>(this List<T> list)
-	{
-		return list[UnityEngine.Random.Range(0, list.Count)];
 	}
 
 	public static T LastItem<T>(this T[] array)

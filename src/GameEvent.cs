@@ -12,11 +12,6 @@ public class GameEvent
 		_listeners += listener;
 	}
 
-	public void RemoveListener(Action listener)
-	{
-		_listeners -= listener;
-	}
-
 	public void RaiseEvent()
 	{
 		if (_listeners != null)
@@ -33,11 +28,6 @@ public class GameEvent<T>
 		_listeners += listener;
 	}
 
-	public void RemoveListener(Action<T> listener)
-	{
-		_listeners -= listener;
-	}
-
 	public void RaiseEvent(T value)
 	{
 		if (_listeners != null)
@@ -48,16 +38,6 @@ public class GameEvent<T>
 public class GameEvent<T1, T2>
 {
 	event Action<T1, T2> _listeners;
-
-	public void AddListener(Action<T1, T2> listener)
-	{
-		_listeners += listener;
-	}
-
-	public void RemoveListener(Action<T1, T2> listener)
-	{
-		_listeners -= listener;
-	}
 
 	public void RaiseEvent(T1 value1, T2 value2)
 	{

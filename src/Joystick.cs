@@ -9,11 +9,8 @@ public class Joystick : MonoBehaviour
 
 	public float range = 50f;
 
-	public Vector2 delta { get; private set; }
-
 	public void SetDelta(Vector2 delta)
 	{
-		this.delta = delta;
 		if (knob)
 			knob.anchoredPosition = delta * range;
 	}

@@ -5,8 +5,5 @@ public class Purchaser
 	/// </summary>
 	public interface GameProduct
 	{
-		int Index { get; }
-		bool Unlocked { get; }
-		string ProductID { get; }
 	}
 }

@@ -1,16 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// What the character carousel reads of a character.
+/// A character of the carousel.
 /// </summary>
 public interface VoxelObject
 {
-	int Order { get; }
-	GameObject Prefab { get; }
-	GameObject Preview { get; }
-	Material LockedMat { get; }
-	bool Unlocked { get; }
-	bool UnlockedByVideo { get; }
-	bool UnlockByVideoEnabled { get; }
-	bool Hidden { get; }
 }

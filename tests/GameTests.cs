@@ -54,7 +54,7 @@ public class GameTests
 	{
 		string screen = Launch();
 		Assert.Contains("panel Canvas/startScreen", screen);
-		Assert.Contains("text Canvas/logo/title: TWISTY BOARD", screen);
+		Assert.Contains("text Canvas/logo/title: LOGO", screen);
 		Assert.Contains("text Canvas/topBar/coin_text: 0", screen);
 		Assert.Contains("hearts 2", screen);
 		Assert.Contains("text Canvas/startScreen/play/Text: PLAY", screen);

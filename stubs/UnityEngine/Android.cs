@@ -6,13 +6,10 @@ namespace UnityEngine
 {
 	public class UnityException : Exception
 	{
-		public UnityException(string message) : base(message)
-		{
-		}
 	}
 
 	/// <summary>Answers the calls AndroidUtil and CustomCrossPromo make, from EngineHost's settings.</summary>
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string m_ClassName;
 		readonly Dictionary<string, object> m_Fields = new Dictionary<string, object>();
@@ -82,10 +79,6 @@ namespace UnityEngine
 		Exception NoSuch(string what)
 		{
 			return new NotSupportedException("The stand-in device has no " + m_ClassName + " " + what);
-		}
-
-		public void Dispose()
-		{
 		}
 	}
 

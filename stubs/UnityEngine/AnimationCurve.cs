@@ -21,10 +21,10 @@ namespace UnityEngine
 			m_OutTangent = outTangent;
 		}
 
-		public float time { get { return m_Time; } set { m_Time = value; } }
-		public float value { get { return m_Value; } set { m_Value = value; } }
-		public float inTangent { get { return m_InTangent; } set { m_InTangent = value; } }
-		public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
+		public float time { get { return m_Time; } }
+		public float value { get { return m_Value; } }
+		public float inTangent { get { return m_InTangent; } }
+		public float outTangent { get { return m_OutTangent; } }
 	}
 
 	[Serializable]
@@ -37,10 +37,6 @@ namespace UnityEngine
 			this.keys = keys;
 		}
 
-		public AnimationCurve() : this(new Keyframe[0])
-		{
-		}
-
 		public Keyframe[] keys
 		{
 			get { return (Keyframe[])m_Keys.Clone(); }
@@ -51,8 +47,6 @@ namespace UnityEngine
 				m_Keys = sorted.ToArray();
 			}
 		}
-
-		public int length { get { return m_Keys.Length; } }
 
 		// Hermite interpolation between the two keys around time, clamped outside the first and last key.
 		public float Evaluate(float time)

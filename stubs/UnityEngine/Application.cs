@@ -3,14 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform
-	{
-		WindowsPlayer = 2,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
-		Android = 11
-	}
-
 	public enum SystemLanguage
 	{
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
@@ -25,19 +17,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return EngineHost.Platform == "editor"; } }
 		public static bool isMobilePlatform { get { return EngineHost.Platform == "android"; } }
 
-		public static RuntimePlatform platform
-		{
-			get
-			{
-				switch (EngineHost.Platform)
-				{
-					case "android": return RuntimePlatform.Android;
-					case "desktop": return RuntimePlatform.WindowsPlayer;
-					default: return RuntimePlatform.WindowsEditor;
-				}
-			}
-		}
-
 		public static string persistentDataPath { get { return EngineHost.DataPath; } }
 		public static SystemLanguage systemLanguage { get { return EngineHost.Language; } }
 
@@ -48,7 +27,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return EngineHost.ScreenWidth; } }
 		public static int height { get { return EngineHost.ScreenHeight; } }
-		public static float dpi { get { return EngineHost.Dpi; } }
 	}
 
 	public static class Debug
@@ -59,13 +37,8 @@ namespace UnityEngine
 		public static void LogException(Exception exception) { Log("Exception: " + exception); }
 	}
 
-	public class AsyncOperation
-	{
-		public bool isDone { get { return true; } }
-	}
-
 	public static class Resources
 	{
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+		public static void UnloadUnusedAssets() { }
 	}
 }

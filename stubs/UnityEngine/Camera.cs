@@ -17,8 +17,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		float? m_Aspect;
-
 		/// <summary>The first active and enabled camera tagged MainCamera.</summary>
 		public static Camera main
 		{
@@ -36,10 +34,9 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
 		public float farClipPlane { get; set; } = 1000f;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public int pixelWidth { get { return Screen.width; } }
 		public int pixelHeight { get { return Screen.height; } }
-		public float aspect { get { return m_Aspect ?? (float)pixelWidth / pixelHeight; } set { m_Aspect = value; } }
+		public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
 		/// <summary>Screen pixels to world; z is the distance in front of the camera.</summary>
 		public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -56,13 +53,10 @@ namespace UnityEngine
 	{
 		public RenderMode renderMode { get; set; }
 		public Camera worldCamera { get; set; }
-		public int sortingOrder { get; set; }
 	}
 
 	public class CanvasGroup : Behaviour
 	{
 		public float alpha { get; set; } = 1f;
-		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
 	}
 }

@@ -30,28 +30,11 @@ namespace UnityEngine
 		public override string name
 		{
 			get { return gameObject_ != null ? gameObject_.name : base.name; }
-			set { if (gameObject_ != null) gameObject_.name = value; else base.name = value; }
-		}
-
-		public string tag
-		{
-			get { return gameObject_.tag; }
-			set { gameObject_.tag = value; }
 		}
 
 		public T GetComponent<T>()
 		{
 			return gameObject_.GetComponent<T>();
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return gameObject_.GetComponent(type);
-		}
-
-		public T[] GetComponents<T>()
-		{
-			return gameObject_.GetComponents<T>();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -62,11 +45,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			return gameObject_.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			gameObject_.SendMessage(methodName, value);
 		}
 	}
 
@@ -96,7 +74,7 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return EngineHost.StartRoutine(this, routine, null);
+			return EngineHost.StartRoutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
@@ -118,27 +96,7 @@ namespace UnityEngine
 				}
 				result = EngineHost.Call(this, m);
 			}
-			return EngineHost.StartRoutine(this, result as IEnumerator, methodName);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var co in EngineHost.routines)
-				if (co.owner == this && co.root == routine)
-					co.done = true;
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			foreach (var co in EngineHost.routines)
-				if (co.owner == this && co.methodName == methodName)
-					co.done = true;
+			return EngineHost.StartRoutine(this, result as IEnumerator);
 		}
 
 		public void StopAllCoroutines()
@@ -165,29 +123,6 @@ namespace UnityEngine
 					t.dead = true;
 		}
 
-		public void CancelInvoke(string methodName)
-		{
-			foreach (var t in EngineHost.invokes)
-				if (t.target == this && t.name == methodName)
-					t.dead = true;
-		}
-
-		public bool IsInvoking()
-		{
-			foreach (var t in EngineHost.invokes)
-				if (t.target == this && !t.dead)
-					return true;
-			return false;
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			foreach (var t in EngineHost.invokes)
-				if (t.target == this && !t.dead && t.name == methodName)
-					return true;
-			return false;
-		}
-
 		public static void print(object message)
 		{
 			Debug.Log(message);
@@ -209,15 +144,9 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal IEnumerator root;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal int frame;
@@ -230,7 +159,7 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 
@@ -240,27 +169,13 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction
+	public sealed class WaitForEndOfFrame
 	{
 	}
 
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-
-		public object Current
-		{
-			get { return null; }
-		}
-
-		public bool MoveNext()
-		{
-			return keepWaiting;
-		}
-
-		public virtual void Reset()
-		{
-		}
 	}
 
 	public class WaitForSecondsRealtime : CustomYieldInstruction
@@ -295,7 +210,7 @@ namespace UnityEngine
 	// The engine messages of a component type, found by reflection (public or private, inherited).
 	internal sealed class Messages
 	{
-		public MethodInfo Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy, OnCollisionEnter;
+		public MethodInfo Awake, OnEnable, Start, Update, OnDisable, OnCollisionEnter;
 		public bool OnCollisionEnterTakesArg;
 
 		static readonly Dictionary<Type, Messages> _cache = new Dictionary<Type, Messages>();
@@ -311,10 +226,7 @@ namespace UnityEngine
 				OnEnable = Find(t, "OnEnable"),
 				Start = Find(t, "Start"),
 				Update = Find(t, "Update"),
-				LateUpdate = Find(t, "LateUpdate"),
-				FixedUpdate = Find(t, "FixedUpdate"),
 				OnDisable = Find(t, "OnDisable"),
-				OnDestroy = Find(t, "OnDestroy"),
 			};
 			m.OnCollisionEnter = FindOneArg(t, "OnCollisionEnter", typeof(Collision));
 			m.OnCollisionEnterTakesArg = m.OnCollisionEnter != null;

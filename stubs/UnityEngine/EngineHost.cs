@@ -116,15 +116,7 @@ namespace UnityEngine
 
 			RunRoutines();
 			RunInvokes();
-
-			foreach (var c in list)
-				if (Ready(c) && c.messages.FixedUpdate != null)
-					Send(c, c.messages.FixedUpdate);
 			Physics.Step(Time.deltaTime);
-
-			foreach (var c in list)
-				if (Ready(c) && c.messages.LateUpdate != null)
-					Send(c, c.messages.LateUpdate);
 
 			_atEndOfFrame = true;
 			RunRoutines();
@@ -199,8 +191,7 @@ namespace UnityEngine
 		{
 			if (target == null || !target.activeInHierarchy)
 				return;
-			Vector2 pos = target.transform.position;
-			var data = new PointerEventData(null) { position = pos, pressPosition = pos, clickCount = 1, pointerPress = target };
+			var data = new PointerEventData();
 			Bubble<IPointerDownHandler>(target, h => h.OnPointerDown(data));
 			Bubble<IPointerUpHandler>(target, h => h.OnPointerUp(data));
 			Bubble<IPointerClickHandler>(target, h => h.OnPointerClick(data));
@@ -241,7 +232,7 @@ namespace UnityEngine
 			else if (c is Collider2D c2)
 				colliders2D.Add(c2);
 			var m = c.messages;
-			if (m.Update != null || m.LateUpdate != null || m.FixedUpdate != null)
+			if (m.Update != null)
 				updatables.Add(c);
 		}
 
@@ -268,7 +259,7 @@ namespace UnityEngine
 			if (m == null)
 				return;
 			if (Call(c, m, args) is IEnumerator e && c is MonoBehaviour mb && !c.destroyed)
-				StartRoutine(mb, e, null);
+				StartRoutine(mb, e);
 		}
 
 		// Brings a component's state in line with its object and enabled flag: Awake once the object
@@ -357,17 +348,12 @@ namespace UnityEngine
 					c.on = false;
 					Send(c, c.messages.OnDisable);
 				}
-				if (c.awoken)
-					Send(c, c.messages.OnDestroy);
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
 			else
 			{
 				var m = Messages.Find(o.GetType(), "OnDisable");
-				if (m != null)
-					Call(o, m);
-				m = Messages.Find(o.GetType(), "OnDestroy");
 				if (m != null)
 					Call(o, m);
 				o.destroyed = true;
@@ -395,10 +381,6 @@ namespace UnityEngine
 							c.on = false;
 							Send(c, c.messages.OnDisable);
 						}
-				foreach (var g in all)
-					foreach (var c in g.components.ToArray())
-						if (c.awoken && !c.destroyed)
-							Send(c, c.messages.OnDestroy);
 			}
 			foreach (var g in all)
 			{
@@ -418,7 +400,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null || owner.destroyed)
 				return null;
@@ -427,7 +409,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			routines.Add(co);
 			Advance(co);
@@ -527,7 +509,6 @@ namespace UnityEngine
 		internal sealed class InvokeTimer
 		{
 			public MonoBehaviour target;
-			public string name;
 			public MethodInfo method;
 			public double at;
 			public float repeat;
@@ -542,7 +523,7 @@ namespace UnityEngine
 				Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + name + " couldn't be called.");
 				return;
 			}
-			invokes.Add(new InvokeTimer { target = target, name = name, method = m, at = Time.time_ + time, repeat = repeat });
+			invokes.Add(new InvokeTimer { target = target, method = m, at = Time.time_ + time, repeat = repeat });
 		}
 
 		// Due timers fire in scaled time, also on disabled components and inactive objects.

@@ -14,19 +14,8 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		public GameObject(string name) : this(name, false)
 		{
-		}
-
-		public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0)
-		{
-			foreach (var t in components)
-				if (!typeof(Transform).IsAssignableFrom(t))
-					AddComponent(t);
 		}
 
 		internal GameObject(string name, bool rect)
@@ -113,23 +102,6 @@ namespace UnityEngine
 				if (c is T t && !c.destroyed)
 					return t;
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			foreach (var c in components)
-				if (type.IsInstanceOfType(c) && !c.destroyed)
-					return c;
-			return null;
-		}
-
-		public T[] GetComponents<T>()
-		{
-			var list = new List<T>();
-			foreach (var c in components)
-				if (c is T t && !c.destroyed)
-					list.Add(t);
-			return list.ToArray();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)

@@ -32,9 +32,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -50,16 +48,11 @@ namespace UnityEngine
 		static bool _held, _prevHeld;
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		internal static readonly HashSet<KeyCode> nextKeys = new HashSet<KeyCode>();
-		static HashSet<KeyCode> _keysDown = new HashSet<KeyCode>(), _keysUp = new HashSet<KeyCode>();
+		static HashSet<KeyCode> _keysDown = new HashSet<KeyCode>();
 
 		public static int touchCount
 		{
 			get { return _touches.Length; }
-		}
-
-		public static Touch[] touches
-		{
-			get { return (Touch[])_touches.Clone(); }
 		}
 
 		public static Touch GetTouch(int index)
@@ -77,11 +70,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool GetMouseButton(int button)
-		{
-			return button == 0 && _held;
-		}
-
 		public static bool GetMouseButtonDown(int button)
 		{
 			return button == 0 && _held && !_prevHeld;
@@ -97,24 +85,9 @@ namespace UnityEngine
 			return axes.TryGetValue(axisName, out var v) ? v : 0f;
 		}
 
-		public static float GetAxis(string axisName)
-		{
-			return GetAxisRaw(axisName);
-		}
-
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return _keysDown.Contains(key);
-		}
-
-		public static bool GetKey(KeyCode key)
-		{
-			return _keysDown.Contains(key);
-		}
-
-		public static bool GetKeyUp(KeyCode key)
-		{
-			return _keysUp.Contains(key);
 		}
 
 		// Start of a frame: take the touches and keys set for it, derive the mouse button edges.
@@ -122,7 +95,6 @@ namespace UnityEngine
 		{
 			_touches = nextTouches;
 			nextTouches = new Touch[0];
-			_keysUp = _keysDown;
 			_keysDown = new HashSet<KeyCode>(nextKeys);
 			nextKeys.Clear();
 			bool touchHeld = false;
@@ -142,7 +114,6 @@ namespace UnityEngine
 			axes.Clear();
 			nextKeys.Clear();
 			_keysDown = new HashSet<KeyCode>();
-			_keysUp = new HashSet<KeyCode>();
 		}
 	}
 }

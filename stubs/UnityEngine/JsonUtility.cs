@@ -33,13 +33,6 @@ namespace UnityEngine
 			return ReadObject(JsonNode.Parse(json) as JsonObject, type, Create(type));
 		}
 
-		public static void FromJsonOverwrite(string json, object objectToOverwrite)
-		{
-			if (string.IsNullOrEmpty(json) || objectToOverwrite == null)
-				return;
-			ReadObject(JsonNode.Parse(json) as JsonObject, objectToOverwrite.GetType(), objectToOverwrite);
-		}
-
 		// The fields Unity serializes: public or [SerializeField], not static, readonly or [NonSerialized], of a
 		// serializable type; base class fields first. Engine classes above the game's own are not walked.
 		static List<FieldInfo> Fields(Type type)

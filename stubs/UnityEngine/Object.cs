@@ -20,11 +20,6 @@ namespace UnityEngine
 			set { _name = value; }
 		}
 
-		public override string ToString()
-		{
-			return name + " (" + GetType().FullName + ")";
-		}
-
 		public override bool Equals(object other)
 		{
 			if (other is Object o)
@@ -60,7 +55,7 @@ namespace UnityEngine
 			return !IsNull(o);
 		}
 
-		// Destroyed at the end of the frame: OnDisable, then OnDestroy.
+		// Destroyed at the end of the frame, after OnDisable.
 		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj) || obj.destroyQueued)
@@ -105,22 +100,12 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original, Transform parent) where T : Object
 		{
-			return (T)Clone(original, parent, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-		{
-			return (T)Clone(original, null, true, position, rotation);
-		}
-
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-		{
-			return (T)Clone(original, parent, true, position, rotation);
+			return (T)Clone(original, parent);
 		}
 
 		// Clones the whole hierarchy of a GameObject (or of a component's GameObject) and copies every
 		// component field shallowly, remapping references into the source hierarchy to the clone.
-		static Object Clone(Object original, Transform parent, bool setPose, Vector3 position, Quaternion rotation)
+		static Object Clone(Object original, Transform parent)
 		{
 			if (IsNull(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -135,12 +120,7 @@ namespace UnityEngine
 				CopyFields(p.Key, p.Value, map);
 			var t = clone.transform;
 			t.SetParent(parent, false);
-			if (setPose)
-			{
-				t.position = position;
-				t.rotation = rotation;
-			}
-			else if (parent == null)
+			if (parent == null)
 			{
 				t.localPosition = srcRoot.transform.position;
 				t.localRotation = srcRoot.transform.rotation;

@@ -48,7 +48,7 @@ namespace UnityEngine
 		}
 
 		// Sweeps the sphere along the ray: a hit is a collider whose bounds, grown by the radius, the
-		// ray enters within maxDistance (distance 0 for bounds the sphere already overlaps).
+		// ray enters within maxDistance.
 		public static int SphereCastNonAlloc(Ray ray, float radius, RaycastHit[] results, float maxDistance = float.PositiveInfinity, int layerMask = -5)
 		{
 			var o = ray.origin;
@@ -71,8 +71,7 @@ namespace UnityEngine
 					|| !Slab(o.y, d.y, min.y - radius, max.y + radius, ref t0, ref t1)
 					|| !Slab(o.z, d.z, min.z - radius, max.z + radius, ref t0, ref t1))
 					continue;
-				var point = t0 > 0f ? new Vector3(o.x + d.x * t0, o.y + d.y * t0, o.z + d.z * t0) : Vector3.zero;
-				results[n++] = new RaycastHit { collider = c, distance = t0, point = point, normal = new Vector3(-d.x, -d.y, -d.z) };
+				n++;
 			}
 			return n;
 		}
@@ -114,7 +113,7 @@ namespace UnityEngine
 				attached[c] = c.attachedRigidbody;
 
 			var now = new HashSet<(int, int)>();
-			var events = new List<(Collider, Collider, Vector3, Vector3)>();
+			var events = new List<(Collider, Collider)>();
 			foreach (var a in live)
 			{
 				var ra = attached[a];
@@ -130,25 +129,23 @@ namespace UnityEngine
 					var grown = new Bounds(bb.center, bb.size + new Vector3(2 * Skin, 2 * Skin, 2 * Skin));
 					if (!ba.Intersects(grown))
 						continue;
-					Vector3 normal = Separate(ra, ba, bb, rbB == null || rbB.isKinematic);
+					Separate(ra, ba, bb, rbB == null || rbB.isKinematic);
 					var key = a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 					if (now.Add(key) && !_contacts.Contains(key))
-						events.Add((a, b, ClosestPoint(ba, bb), normal));
+						events.Add((a, b));
 				}
 			}
 			_contacts = now;
 			foreach (var e in events)
 			{
-				Vector3 va = attached[e.Item1] != null ? attached[e.Item1].velocity : Vector3.zero;
-				Vector3 vb = attached[e.Item2] != null ? attached[e.Item2].velocity : Vector3.zero;
-				Notify(e.Item1, e.Item2, attached[e.Item1], e.Item3, e.Item4, va - vb);
-				Notify(e.Item2, e.Item1, attached[e.Item2], e.Item3, new Vector3(-e.Item4.x, -e.Item4.y, -e.Item4.z), vb - va);
+				Notify(e.Item1, attached[e.Item1]);
+				Notify(e.Item2, attached[e.Item2]);
 			}
 		}
 
 		// Pushes the body out along the axis of least overlap (when the other side is solid), stops
-		// its motion into the other collider and damps the rest as friction; returns the normal.
-		static Vector3 Separate(Rigidbody rb, Bounds a, Bounds b, bool solid)
+		// its motion into the other collider and damps the rest as friction.
+		static void Separate(Rigidbody rb, Bounds a, Bounds b, bool solid)
 		{
 			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max, ac = a.center, bc = b.center;
 			float ox = Math.Min(amax.x, bmax.x) - Math.Max(amin.x, bmin.x);
@@ -172,7 +169,7 @@ namespace UnityEngine
 				overlap = oz;
 			}
 			if (!solid)
-				return normal;
+				return;
 			if (overlap > 0f)
 				rb.transform.position = rb.transform.position + normal * overlap;
 			var v = rb.velocity;
@@ -183,25 +180,11 @@ namespace UnityEngine
 			float along = v.x * normal.x + v.y * normal.y + v.z * normal.z;
 			rb.velocity = (v - normal * along) * keep + normal * along;
 			rb.angularVelocity = rb.angularVelocity * keep;
-			return normal;
 		}
 
-		static Vector3 ClosestPoint(Bounds a, Bounds b)
+		static void Notify(Collider self, Rigidbody selfBody)
 		{
-			Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
-			return new Vector3((Math.Max(amin.x, bmin.x) + Math.Min(amax.x, bmax.x)) * 0.5f,
-				(Math.Max(amin.y, bmin.y) + Math.Min(amax.y, bmax.y)) * 0.5f,
-				(Math.Max(amin.z, bmin.z) + Math.Min(amax.z, bmax.z)) * 0.5f);
-		}
-
-		static void Notify(Collider self, Collider other, Rigidbody selfBody, Vector3 point, Vector3 normal, Vector3 relativeVelocity)
-		{
-			var collision = new Collision
-			{
-				collider = other,
-				contacts = new[] { new ContactPoint { point = point, normal = normal } },
-				relativeVelocity = relativeVelocity,
-			};
+			var collision = new Collision();
 			EngineHost.SendCollision(self.gameObject, collision);
 			if (selfBody != null && selfBody.gameObject != self.gameObject)
 				EngineHost.SendCollision(selfBody.gameObject, collision);
@@ -237,7 +220,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		bool _isKinematic;
-		Vector3 _force = Vector3.zero, _torque = Vector3.zero;
 
 		public float mass = 1f;
 		public bool useGravity = true;
@@ -252,26 +234,9 @@ namespace UnityEngine
 				_isKinematic = value;
 				if (value)
 				{
-					velocity = angularVelocity = _force = _torque = Vector3.zero;
+					velocity = angularVelocity = Vector3.zero;
 				}
 			}
-		}
-
-		public Vector3 position
-		{
-			get { return transform.position; }
-			set { transform.position = value; }
-		}
-
-		public Quaternion rotation
-		{
-			get { return transform.rotation; }
-			set { transform.rotation = value; }
-		}
-
-		public void MovePosition(Vector3 p)
-		{
-			transform.position = p;
 		}
 
 		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -383,25 +348,8 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				var s = transform.lossyScale;
-				float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), new Vector3(2 * r, 2 * r, 2 * r));
-			}
-		}
-	}
-
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public Vector2 offset = Vector2.zero;
 
 		public virtual Bounds bounds
@@ -420,36 +368,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				var s = transform.lossyScale;
-				float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-				return new Bounds(transform.TransformPoint(new Vector3(offset.x, offset.y, 0f)), new Vector3(2 * r, 2 * r, 0f));
-			}
-		}
-	}
-
-	public struct ContactPoint
-	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-	}
-
 	public class Collision
 	{
-		public Collider collider { get; internal set; }
-		public ContactPoint[] contacts { get; internal set; }
-		public Vector3 relativeVelocity { get; internal set; }
-
-		public GameObject gameObject
-		{
-			get { return collider != null ? collider.gameObject : null; }
-		}
 	}
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -35,13 +34,7 @@ namespace UnityEngine
 		public static void Reload() { s_Store = null; }
 
 		public static int GetInt(string key, int defaultValue = 0) { return Prefs.ints.TryGetValue(key, out var v) ? v : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.floats.TryGetValue(key, out var v) ? v : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return Prefs.strings.TryGetValue(key, out var v) ? v : defaultValue; }
-
-		public static bool HasKey(string key)
-		{
-			return Prefs.ints.ContainsKey(key) || Prefs.floats.ContainsKey(key) || Prefs.strings.ContainsKey(key);
-		}
 
 		public static void SetInt(string key, int value)
 		{
@@ -50,29 +43,10 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Remove(key);
-			Prefs.floats[key] = value;
-			Save();
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Remove(key);
 			Prefs.strings[key] = value ?? "";
-			Save();
-		}
-
-		public static void DeleteKey(string key)
-		{
-			Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			s_Store = new Store();
 			Save();
 		}
 
@@ -85,7 +59,6 @@ namespace UnityEngine
 		static void Remove(string key)
 		{
 			Prefs.ints.Remove(key);
-			Prefs.floats.Remove(key);
 			Prefs.strings.Remove(key);
 		}
 	}

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public class Time
 	{
-		internal static double time_, unscaledTime_, realtime;
+		internal static double time_, realtime;
 		static float _deltaTime, _unscaledDeltaTime, _timeScale = 1f;
 		static int _frameCount;
 
@@ -15,21 +15,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime
 		{
 			get { return _unscaledDeltaTime; }
-		}
-
-		public static float time
-		{
-			get { return (float)time_; }
-		}
-
-		public static float unscaledTime
-		{
-			get { return (float)unscaledTime_; }
-		}
-
-		public static float realtimeSinceStartup
-		{
-			get { return (float)realtime; }
 		}
 
 		public static float timeScale
@@ -50,14 +35,13 @@ namespace UnityEngine
 			_unscaledDeltaTime = dt;
 			_deltaTime = dt * _timeScale;
 			time_ += _deltaTime;
-			unscaledTime_ += dt;
 			realtime += dt;
 			_frameCount++;
 		}
 
 		internal static void Reset()
 		{
-			time_ = unscaledTime_ = realtime = 0;
+			time_ = realtime = 0;
 			_deltaTime = _unscaledDeltaTime = 0f;
 			_timeScale = 1f;
 			_frameCount = 0;

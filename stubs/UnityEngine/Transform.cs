@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform and RectTransform (not Unity's code; written from the game's calls).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parent_;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -19,18 +18,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return parent_; }
-			set { SetParent(value, true); }
-		}
-
-		public Transform root
-		{
-			get
-			{
-				var t = this;
-				while (t.parent_ != null)
-					t = t.parent_;
-				return t;
-			}
 		}
 
 		public void SetParent(Transform p)
@@ -126,11 +113,6 @@ namespace UnityEngine
 			get { return rotation * Vector3.right; }
 		}
 
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-		}
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var local = localPosition_ + localRotation_ * Vector3.Scale(localScale_, p);
@@ -147,11 +129,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 d)
 		{
 			return rotation * d;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 d)
-		{
-			return Quaternion.Inverse(rotation) * d;
 		}
 
 		public void Rotate(Vector3 eulers)
@@ -194,11 +171,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public int GetSiblingIndex()
-		{
-			return parent_ != null ? parent_.children.IndexOf(this) : 0;
-		}
-
 		public void SetSiblingIndex(int index)
 		{
 			if (parent_ == null)
@@ -211,16 +183,6 @@ namespace UnityEngine
 		public void SetAsLastSibling()
 		{
 			SetSiblingIndex(int.MaxValue);
-		}
-
-		public void SetAsFirstSibling()
-		{
-			SetSiblingIndex(0);
-		}
-
-		public IEnumerator GetEnumerator()
-		{
-			return children.ToArray().GetEnumerator();
 		}
 
 		internal virtual void CopyPoseFrom(Transform src)
@@ -262,24 +224,6 @@ namespace UnityEngine
 		{
 			get { return _sizeDelta; }
 			set { _sizeDelta = value; }
-		}
-
-		public Vector2 anchorMin
-		{
-			get { return _anchorMin; }
-			set { _anchorMin = value; }
-		}
-
-		public Vector2 anchorMax
-		{
-			get { return _anchorMax; }
-			set { _anchorMax = value; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return _pivot; }
-			set { _pivot = value; }
 		}
 
 		// The local rectangle: size from sizeDelta and the anchors' share of the parent's rect.

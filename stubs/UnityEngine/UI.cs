@@ -4,11 +4,10 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public abstract class Graphic : UIBehaviour
+	public abstract class Graphic : MonoBehaviour
 	{
 		public virtual Color color { get; set; } = Color.white;
 		public bool raycastTarget { get; set; } = true;
-		public virtual Material material { get; set; }
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
 		// Unity fades the canvas renderer's alpha, apart from color; nothing is drawn here.
@@ -17,29 +16,17 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-	}
-
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
 		public Sprite sprite { get; set; }
-		public float fillAmount { get; set; } = 1f;
 	}
 
-	public class RawImage : MaskableGraphic
-	{
-		public Texture texture { get; set; }
-	}
-
-	public class Text : MaskableGraphic
+	public class Text : Graphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
-		public TextAnchor alignment { get; set; }
 	}
 
-	public class Selectable : UIBehaviour
+	public class Selectable : MonoBehaviour
 	{
 		public bool interactable { get; set; } = true;
 	}

@@ -2,12 +2,11 @@
 using System;
 using System.IO;
 using System.Net.Http;
-using System.Text;
 using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 
@@ -17,7 +16,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
 			{
 				Task.Run(() => Download(url));
@@ -54,27 +52,10 @@ namespace UnityEngine
 			m_Done = true;
 		}
 
-		public string url { get; private set; }
-		public bool isDone { get { return m_Done; } }
 		public override bool keepWaiting { get { return !m_Done; } }
 		public string error { get { return m_Done ? m_Error : null; } }
 		public byte[] bytes { get { return m_Done ? m_Bytes : new byte[0]; } }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
-
-		public Texture2D texture
-		{
-			get
-			{
-				var tex = new Texture2D(2, 2);
-				tex.LoadImage(bytes);
-				return tex;
-			}
-		}
 
 		public void LoadImageIntoTexture(Texture2D tex) { tex.LoadImage(bytes); }
-
-		public void Dispose()
-		{
-		}
 	}
 }
