@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode
-	{
-		Force = 0,
-		Impulse = 1,
-		VelocityChange = 2,
-		Acceleration = 5,
-	}
-
 	public class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
@@ -239,48 +231,37 @@ namespace UnityEngine
 			}
 		}
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		// A force over one physics step: the velocity gains force * step / mass.
+		public void AddForce(Vector3 force)
 		{
-			if (_isKinematic)
-				return;
-			float dt = Time.fixedDeltaTime;
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force * (dt / m); break;
-				case ForceMode.Acceleration: velocity += force * dt; break;
-				case ForceMode.Impulse: velocity += force * (1f / m); break;
-				default: velocity += force; break;
-			}
+			if (!_isKinematic)
+				velocity += force * (Time.fixedDeltaTime / Mass);
 		}
 
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		public void AddRelativeForce(Vector3 force)
 		{
-			AddForce(transform.rotation * force, mode);
+			AddForce(transform.rotation * force);
 		}
 
 		// Inertia is taken as the mass; the spin is capped at 7 rad/s as Unity's default.
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		public void AddTorque(Vector3 torque)
 		{
 			if (_isKinematic)
 				return;
-			float dt = Time.fixedDeltaTime;
-			float m = mass > 0f ? mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force: angularVelocity += torque * (dt / m); break;
-				case ForceMode.Acceleration: angularVelocity += torque * dt; break;
-				case ForceMode.Impulse: angularVelocity += torque * (1f / m); break;
-				default: angularVelocity += torque; break;
-			}
+			angularVelocity += torque * (Time.fixedDeltaTime / Mass);
 			float w = angularVelocity.magnitude;
 			if (w > 7f)
 				angularVelocity = angularVelocity * (7f / w);
 		}
 
-		public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		public void AddRelativeTorque(Vector3 torque)
 		{
-			AddTorque(transform.rotation * torque, mode);
+			AddTorque(transform.rotation * torque);
+		}
+
+		float Mass
+		{
+			get { return mass > 0f ? mass : 1f; }
 		}
 
 		internal void Integrate(float dt)
