@@ -436,8 +436,8 @@ public class PELNODORAdManager : MonoBehaviour
 
 	/// <summary>
 	/// Builds a fresh banner queue from the controllers whose bannerActive is set. The flag is read
-	/// before the banner priority update, so an update that deactivates a network takes effect only
-	/// on the next rebuild.
+	/// before the banner priority update, so a network that the update deactivates stays queued and
+	/// PreloadBanner skips it.
 	/// </summary>
 	public void ProcessBannerAds()
 	{
@@ -811,6 +811,10 @@ public class PELNODORAdManager : MonoBehaviour
 				{
 					baseAdController.ShowBannerAtBottom(placement, autoShow);
 				}
+			}
+			else
+			{
+				PreloadBanner(placement, top, autoShow);
 			}
 		}
 	}

@@ -119,8 +119,8 @@ public class AdsTests : IDisposable
 		Assert.Contains("text Canvas/group2/chartboost: 1-CB: Y", screen);
 		Assert.Contains("text Canvas/group2/admob: Admob: ", screen);
 		Assert.Contains("text Canvas/group4/applovin: 1-Applovin: Y", screen);
-		// Banner flags read at Init are the defaults; the update applies from the next rebuild.
-		string banners = Harness.Run("click Canvas/bannerTop", "wait 1", "click Canvas/bannerTop", "wait 1");
+		// A network switched off is skipped; one click shows the next.
+		string banners = Harness.Run("click Canvas/bannerTop", "wait 1.5");
 		Assert.Contains("Audience Network banner shown: fan-top-banner at y 0", banners);
 		Assert.DoesNotContain("AdMob banner shown", banners);
 
