@@ -66,8 +66,8 @@ public static partial class Scenes
 			// Each wave's tile template sits in the scene; Init copies it and hides it.
 			wave.tilePrefab = Node("tile", wave.transform, typeof(BoxCollider));
 			wave.tilePrefab.layer = 13;
-			wave.transform.position = new Vector3(distance + 2.5f, 0f, distance - 2.5f) / 1.4142f;
-			wave.transform.eulerAngles = new Vector3(0f, -45f, 0f);
+			// Unrotated, so the tiles run along z; the wall's middle sits on the diagonal.
+			wave.transform.position = new Vector3(distance, 0f, distance) / 1.4142f - new Vector3(0f, 0f, 2.5f);
 		}
 
 		var rockets = Node("RocketManager", null).AddComponent<RocketManager>();

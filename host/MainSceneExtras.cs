@@ -75,13 +75,14 @@ public static partial class Scenes
 		Set(layout, "elements", elements);
 		layout.transform.SetParent(global::UnityEngine.Camera.main.transform, false);
 
-		// A popup that grows from its button and shrinks back into it.
+		// A popup, held hidden, that grows from its button and shrinks back into it.
 		var popupButton = Button("popupButton", canvas);
 		Caption(popupButton, "?");
 		popupButton.GetComponent<RectTransform>().anchoredPosition = new Vector2(400f, -800f);
 		var popup = Rect("popup", canvas, 800f, 600f).gameObject.AddComponent<DUIPopup>();
 		Set(popup, "popupOrigin", popupButton.GetComponent<RectTransform>());
 		popupButton.onClick.AddListener(popup.Toggle);
+		popup.gameObject.SetActive(false);
 	}
 
 	static GameObject Caption(Button button, string text)

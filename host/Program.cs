@@ -19,6 +19,7 @@ public static class Program
 				case "--language": EngineHost.Language = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), args[++i], true); break;
 				case "--data": EngineHost.DataPath = Path.GetFullPath(args[++i]); break;
 				case "--remote-config": Firebase.RemoteConfig.FirebaseRemoteConfig.SettingsPath = Path.GetFullPath(args[++i]); break;
+				case "--installed": EngineHost.InstalledPackages.AddRange(args[++i].Split(',')); break;
 				default: scene = args[i]; break;
 			}
 		}

@@ -19,9 +19,10 @@ public enum BaseButtonEventType
 
 /// <summary>
 /// A pointer-driven button: AddListener registers a callback for one event type, and a click or a
-/// pointer up raises the callbacks of its type.
+/// pointer up raises the callbacks of its type. It takes the press, as the pointer up goes to the
+/// object that took it, and so a press on it never reaches a handler behind it.
 /// </summary>
-public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler
+public class BaseButton : MonoBehaviour, IPointerDownHandler, IPointerClickHandler, IPointerUpHandler
 {
 	readonly Dictionary<BaseButtonEventType, BaseButtonEvent> _listeners = new Dictionary<BaseButtonEventType, BaseButtonEvent>();
 
@@ -37,6 +38,10 @@ public class BaseButton : MonoBehaviour, IPointerClickHandler, IPointerUpHandler
 		BaseButtonEvent listener;
 		if (_listeners.TryGetValue(type, out listener))
 			listener();
+	}
+
+	public void OnPointerDown(PointerEventData eventData)
+	{
 	}
 
 	public void OnPointerClick(PointerEventData eventData)

@@ -318,7 +318,7 @@ public class UIManager : MonoBehaviour
 		prizeMenu.Init();
 		settingsMenu.Init();
 		_backgroundColor = backroundImage.color;
-		var btns = FindObjectsOfType<Button>();
+		var btns = FindObjectsOfType<Button>(true);
 		foreach (var btn in btns)
 			btn.onClick.AddListener(() => Game.Sound.Play(Game.Sound.guiButton));
 

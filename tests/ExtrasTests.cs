@@ -270,17 +270,19 @@ public class ExtrasTests : IDisposable
 		var popup = Find("Canvas/popup").GetComponent<DUI.DUIPopup>();
 		var origin = Find("Canvas/popupButton").GetComponent<RectTransform>().anchoredPosition;
 		var visible = popup.rectTransform.anchoredPosition;
+		Assert.False(popup.gameObject.activeSelf);
+		Harness.Run("click Canvas/popupButton", "wait 0.1");
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.InRange(popup.rectTransform.localScale.x, 0.01f, 0.99f);
+		Assert.InRange(popup.rectTransform.anchoredPosition.x, visible.x + 1f, origin.x - 1f);
+		Harness.Run("wait 0.5");
+		Assert.Equal(1f, popup.rectTransform.localScale.x);
+		Assert.Equal(visible, popup.rectTransform.anchoredPosition);
 		Harness.Run("click Canvas/popupButton", "wait 0.1");
 		Assert.InRange(popup.rectTransform.localScale.x, 0.01f, 0.99f);
 		Harness.Run("wait 0.5");
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.Equal(origin, popup.rectTransform.anchoredPosition);
-		Harness.Run("click Canvas/popupButton", "wait 0.1");
-		Assert.True(popup.gameObject.activeSelf);
-		Assert.InRange(popup.rectTransform.localScale.x, 0.01f, 0.99f);
-		Harness.Run("wait 0.5");
-		Assert.Equal(1f, popup.rectTransform.localScale.x);
-		Assert.Equal(visible, popup.rectTransform.anchoredPosition);
 	}
 
 	// Job 23
@@ -290,12 +292,13 @@ public class ExtrasTests : IDisposable
 		Harness.Start("MainScene");
 		foreach (var wave in UnityEngine.Object.FindObjectsOfType<WaveObstacle>())
 		{
-			float depth = 2 * wave.tilePrefab.GetComponent<Collider>().bounds.extents.z;
+			var size = wave.tilePrefab.GetComponent<BoxCollider>().size;
 			var tiles = Enumerable.Range(0, wave.transform.childCount).Select(i => wave.transform.GetChild(i)).Where(t => t.gameObject.activeSelf).ToList();
 			Assert.Equal(wave.count, tiles.Count);
 			for (int i = 0; i < tiles.Count; i++)
 			{
-				Assert.Equal(depth / 2 + depth * i, tiles[i].localPosition.z, 3);
+				Assert.Equal(size.z / 2 + size.z * i, tiles[i].localPosition.z, 3);
+				Assert.Equal(-size.y / 2, tiles[i].localPosition.y, 3);
 				Assert.Equal(13, tiles[i].gameObject.layer);
 			}
 		}

@@ -319,6 +319,7 @@ public class GameTests
 		Harness.Run("click Canvas/" + returnTo + "/settings", "wait 0.5");
 		string toggled = Harness.Run("click Canvas/settings/controls", "click Canvas/settings/music", "click Canvas/settings/effects", "screen");
 		Assert.Contains("text Canvas/settings/controls/Text: ONE TOUCH: ON", toggled);
+		Assert.Contains("Play: guiButton", toggled);
 		Assert.Contains("text Canvas/settings/music/Text: MUSIC: OFF", toggled);
 		Assert.Contains("text Canvas/settings/effects/Text: EFFECTS: OFF", toggled);
 		Assert.Contains("\"useOneTouchControls\":true,\"muteEffects\":true,\"muteSound\":true", PlayerPrefs.GetString("save"));
@@ -379,7 +380,7 @@ public class GameTests
 	}
 
 	// Job 14: share slides the photo frame in; sharing writes share.jpg and calls NativeShare on
-	// android and logs the message in the editor; a tap on the panel slides it out.
+	// android and logs the message in the editor, and the frame stays; a tap on the panel slides it out.
 	[Theory]
 	[InlineData("editor")]
 	[InlineData("android")]
@@ -391,11 +392,12 @@ public class GameTests
 		Harness.Run("click Canvas/gameOver/share", "wait 0.5");
 		Assert.True(Game.UI.photoShown);
 		Assert.Equal(0f, Game.UI.sharePanel.anchoredPosition.y, 0);
-		string shared = Harness.Run("click Canvas/sharePanel/shareButton");
+		string shared = Harness.Run("click Canvas/sharePanel/shareButton", "wait 0.5");
 		string jpg = Path.Combine(EngineHost.DataPath, "share.jpg");
 		Assert.Equal(platform == "android", File.Exists(jpg));
 		Assert.Contains(platform == "android" ? "NativeShare: would share " + jpg : "I scored 0!", shared);
-		Harness.Run("click Canvas/gameOver/share", "wait 0.5", "click Canvas/sharePanel", "wait 0.5");
+		Assert.True(Game.UI.photoShown);
+		Harness.Run("click Canvas/sharePanel", "wait 0.5");
 		Assert.False(Game.UI.photoShown);
 		Assert.False(Find("Canvas/sharePanel").activeSelf);
 	}

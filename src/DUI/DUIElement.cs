@@ -21,7 +21,12 @@ namespace DUI
 		/// </summary>
 		public float animationTime = .25f;
 
-		public bool hidden { get; private set; }
+		bool _hidden;
+
+		/// <summary>
+		/// True after Hide, and while the element's object is inactive.
+		/// </summary>
+		public bool hidden { get { return _hidden || !gameObject.activeSelf; } private set { _hidden = value; } }
 
 		RectTransform _rectTransform;
 

@@ -82,11 +82,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object
+		public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
 		{
 			var list = new List<T>();
 			foreach (var go in EngineHost.objects)
-				if (!go.destroyed && go.activeInHierarchy)
+				if (!go.destroyed && (includeInactive || go.activeInHierarchy))
 					foreach (var c in go.components)
 						if (c is T t && !c.destroyed)
 							list.Add(t);
