@@ -26,7 +26,11 @@ namespace DUI
 		/// <summary>
 		/// True after Hide, and while the element's object is inactive.
 		/// </summary>
-		public bool hidden { get { return _hidden || !gameObject.activeSelf; } private set { _hidden = value; } }
+		public bool hidden
+		{
+			get { return _hidden || !gameObject.activeSelf; }
+			private set { _hidden = value; }
+		}
 
 		RectTransform _rectTransform;
 
