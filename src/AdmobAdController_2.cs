@@ -265,7 +265,11 @@ public class AdmobAdController2 : AdmobAdController
 
     public override void Release()
     {
-
+        foreach (AdmobInterstitial val in interstitialDict.Values)
+        {
+            val.Release();
+        }
+        DestroyBanner();
     }
 }
 
@@ -412,9 +416,9 @@ public class AdmobBannerView
     {
         if(bannerView != null)
         {
-            // The reference stays set after Destroy; loaded is cleared, so the next show loads
-            // a new view.
+            // The reference is cleared and loaded with it, so the next show loads a new view.
             bannerView.Destroy();
+            bannerView = null;
         }
             
         bannerVisible = false;

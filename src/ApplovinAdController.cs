@@ -195,7 +195,7 @@ public class ApplovinAdController : BaseAdController {
 			OnRewardVideoClosed (adNetwork, currentRewardPlacement, rewarded);
 		} else if (ev.Contains ("LOADEDBANNER")) {
 			Debug.Log ("Applovin banner loaded");
-			AppLovin.SetAdPosition (-10000f, -40000f);
+			AppLovin.SetAdPosition (-10000f, bannerAtTop ? -40000f : -50000f);
 		} else if (ev.Contains ("LOADBANNERFAILED")) {
 			Debug.Log ("Applovin banner failed");
 		}

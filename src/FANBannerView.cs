@@ -94,9 +94,9 @@ public class FANBannerView
                 }
                 else
                 {
-                    // Bottom placement uses the screen height reported by AdUtility as the
-                    // vertical offset; top uses zero.
-                    adView.Show(AdUtility.height());
+                    // Bottom placement puts the 50-high banner's top edge 50 above the screen
+                    // height reported by AdUtility; top uses zero.
+                    adView.Show(AdUtility.height() - 50);
                 }
                 bannerVisible = true;
             }

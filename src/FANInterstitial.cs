@@ -27,6 +27,7 @@ public class FANInterstitial
         if (this.interstitialAd != null)
         {
             this.interstitialAd.Dispose();
+            isInterstitialLoaded = false;
         }
         InterstitialAd interstitialAd = new InterstitialAd(placement.unitId);
         this.interstitialAd = interstitialAd;

@@ -25,6 +25,7 @@ public class FANRewardVideo
         if (this.rewardedVideoAd != null)
         {
             this.rewardedVideoAd.Dispose();
+            isRewardVideoLoaded = false;
         }
         RewardedVideoAd rewardedVideoAd = new RewardedVideoAd(placement.unitId);
         this.rewardedVideoAd = rewardedVideoAd;

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using AudienceNetwork;
+using AudienceNetwork.Utility;
 
 /// <summary>
 /// Audience Network controller for interstitials and banners. Video requests are also served with
@@ -82,9 +83,9 @@ public class FBAudienceNetworkController : BaseController
 
 		AdView bannerAdView = new AdView(placementId, bannerSize);
 		this.bannerAdView = bannerAdView;
+		// Shown once it has loaded, at the edge RepositionBanner asked for.
+		this.bannerAdView.AdViewDidLoad = ShowBanner;
 		this.bannerAdView.LoadAd();
-
-		ShowBanner();
 	}
 
 	public void RepositionBanner(bool bannerAtTop)
@@ -98,7 +99,7 @@ public class FBAudienceNetworkController : BaseController
 		Debug.Log("Show Banner");
 		if (bannerAdView != null)
 		{
-			bannerAdView.Show(0d);
+			bannerAdView.Show(bannerAtTop ? 0d : AdUtility.height() - (bannerSize == AdSize.BANNER_HEIGHT_90 ? 90d : 50d));
 		}
 	}
 
@@ -107,6 +108,7 @@ public class FBAudienceNetworkController : BaseController
 		if (bannerAdView != null)
 		{
 			bannerAdView.Dispose();
+			bannerAdView = null;
 		}
 	}
 
@@ -126,6 +128,13 @@ public class FBAudienceNetworkController : BaseController
 		string placementId = string.Empty;
 		
 		placementId = androidInterstitialId;
+
+		// The previous ad is disposed before it is replaced, as the banner is.
+		if (this.interstitialAd != null)
+		{
+			this.interstitialAd.Dispose();
+			isLoaded = false;
+		}
 
 		InterstitialAd interstitialAd = new InterstitialAd(placementId);
 		this.interstitialAd = interstitialAd;
@@ -197,6 +206,7 @@ public class FBAudienceNetworkController : BaseController
 
 	public override bool ShowStaticInterstitial(string location)
 	{
+		this.location = location;
 		StartCoroutine(ShowInterstitial());
 		return true;
 	}

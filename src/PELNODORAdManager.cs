@@ -303,7 +303,7 @@ public class PELNODORAdManager : MonoBehaviour
 	/// <summary>
 	/// Clears the awaited placement and starts the next queued request after a 1 second delay. An
 	/// empty queue drops the processing flag, which reopens the Show methods. Banner entries in the
-	/// queue are dequeued but start nothing.
+	/// queue are dequeued and passed over.
 	/// </summary>
 	public void ProcessPlacementQueue()
 	{
@@ -325,6 +325,10 @@ public class PELNODORAdManager : MonoBehaviour
 				else if (pelnodorAdRequest.adtype == AdType.REWARD_VIDEO)
 				{
 					StartCoroutine(ProcessRewardVideo(pelnodorAdRequest.placement, 1f));
+				}
+				else
+				{
+					ProcessPlacementQueue();
 				}
 			}
 		}
@@ -504,12 +508,12 @@ public class PELNODORAdManager : MonoBehaviour
 					}
 				}
 
-				// A single controller with no matching interstitial placement ends the whole
-				// search with false, and nothing is re-requested.
+				// A controller with no matching interstitial placement is passed over, as in
+				// PreloadInterstitial.
 				if (adnetworkPlacement == null)
 				{
 					Debug.LogError("AdNetwork CacheInterstitial Failed to find a placement or no placements defined : " + baseAdController.adNetwork.ToString() + ", at: " + placement);
-					return false;
+					continue;
 				}
 				Debug.Log("AdNetwork IsInterstitialReady: " + baseAdController.adNetwork.ToString());
 				if (baseAdController.IsInterstitialReady(adnetworkPlacement))
@@ -570,7 +574,7 @@ public class PELNODORAdManager : MonoBehaviour
 				if (adnetworkPlacement == null)
 				{
 					Debug.Log("AdNetwork CacheRewardedVideo Failed to find a placement or no placements defined  :" + baseAdController.adNetwork.ToString() + ", at: " + placement);
-					return false;
+					continue;
 				}
 				if (baseAdController.IsRewardVideoReady(adnetworkPlacement))
 				{
@@ -858,7 +862,7 @@ public class PELNODORAdManager : MonoBehaviour
 							foreach (BaseAdController baseAdController in rewardVideoAdControllers)
 							{
 								AdnetworkPlacement adnetworkPlacement = baseAdController.GetAdnetworkByPlacement(pelnodorAdRequest.placement, AdType.REWARD_VIDEO);
-								if(baseAdController.IsRewardVideoReady(adnetworkPlacement))
+								if(adnetworkPlacement != null && baseAdController.IsRewardVideoReady(adnetworkPlacement))
 								{
 									placementExist = true;
 									break;
@@ -1069,8 +1073,12 @@ public class PELNODORAdManager : MonoBehaviour
 		{
 			onFirebaseSuccess();
 		}
-		// Failure also starts processing, so ads load with the priorities already held.
-		ProcessPlacementQueue();
+		// Failure also starts processing, so ads load with the priorities already held; a run a
+		// show call already started is left to go on.
+		if (!processing)
+		{
+			ProcessPlacementQueue();
+		}
 	
 	}
 	void OnFirebaseConfigLoadFalure()
@@ -1080,7 +1088,10 @@ public class PELNODORAdManager : MonoBehaviour
 			onFirebaseFailed();
 		}
 		Debug.Log("Firebase RemoteConfig Failure");
-		ProcessPlacementQueue();
+		if (!processing)
+		{
+			ProcessPlacementQueue();
+		}
 	}
 
 	void OnFirebaseConfigLoadPending()

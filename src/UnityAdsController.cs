@@ -122,8 +122,7 @@ public class UnityAdsController : BaseAdController
     }
 
     /// <summary>
-    /// Only Finished grants the reward; Skipped reports a close with no reward, and Failed calls no
-    /// close handler, so the shared layer never hears that this rewarded ad ended.
+    /// Only Finished grants the reward; Skipped and Failed report a close with no reward.
     /// </summary>
     private void HandleRewardShowResult(ShowResult result)
     {
@@ -141,12 +140,12 @@ public class UnityAdsController : BaseAdController
         else if (result == ShowResult.Failed)
         {
             Debug.LogError("Video failed to show");
+            OnRewardVideoClosed(adNetwork, currentRewardPlacement, false);
         }
     }
 
     /// <summary>
-    /// Finished and Skipped both count as a close; Failed does not notify the shared layer, so any
-    /// wait on an interstitial close is left open after a failed show.
+    /// Finished, Skipped and Failed all count as a close.
     /// </summary>
     private void HandleInterstitialShowResult(ShowResult result)
     {
@@ -163,6 +162,7 @@ public class UnityAdsController : BaseAdController
         else if (result == ShowResult.Failed)
         {
             Debug.LogError("Video failed to show");
+            OnInterstitialClosed(currentInterPlacement);
         }
     }
 }

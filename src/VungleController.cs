@@ -23,7 +23,7 @@ public class VungleController :BaseController
 	void Awake()
 	{
 		Debug.Log("Vungle Awake");
-		Vungle.init (androidAppId, "Test_iOS", "Test_Windows");
+		Vungle.init (androidAppId, iosAppId, "Test_Windows");
 		adsController = this;
 		DontDestroyOnLoad(adsController);
 	}

@@ -102,6 +102,7 @@ public class AdsTests : IDisposable
 		string again = Harness.Run("click Canvas/bannerTop", "wait 1");
 		Assert.Contains("AdMob banner shown: admob-top-banner at Top", again);
 		Assert.DoesNotContain("(destroyed)", again);
+		Assert.DoesNotContain("banner destroyed", again);
 	}
 
 	// Job 27: the remote file reorders the networks (names in any case) and switches banners
@@ -123,6 +124,7 @@ public class AdsTests : IDisposable
 		string banners = Harness.Run("click Canvas/bannerTop", "wait 1.5");
 		Assert.Contains("Audience Network banner shown: fan-top-banner at y 0", banners);
 		Assert.DoesNotContain("AdMob banner shown", banners);
+		Assert.Contains("fan-bottom-banner at y 1870", Harness.Run("click Canvas/bannerBottom", "wait 1.5"));
 
 		Firebase.RemoteConfig.FirebaseRemoteConfig.SettingsPath = Path.Combine(Path.GetTempPath(), "no-such-remote-config.json");
 		Harness.Start("AdsTest");
@@ -176,6 +178,30 @@ public class AdsTests : IDisposable
 		Assert.Contains("OnInterstitialCached : AUDIENCENETWORK, placement: Interstitial", miss);
 		Harness.Run("wait 3");
 		Assert.False(Manager.ShowInterstitial("Unknown"));
+	}
+
+	// A network that lacks the placement is passed over for the next one that has it ready.
+	[Fact]
+	public void Show_PassesOverNetworkWithoutThePlacement()
+	{
+		Harness.Start("AdsTest");
+		SetUnit(Manager.admobAdConfig, "Watch Video", "");
+		Harness.Run("wait 7");
+		foreach (var p in Manager.admobAdConfig.placements)
+			p.name += " (other)";
+		Assert.True(Manager.ShowInterstitial("Interstitial"));
+		Harness.Run("wait 3");
+		Assert.True(Manager.ShowRewardBasedVideo("Watch Video"));
+	}
+
+	// A banner request among the requests is passed over and the queue goes on.
+	[Fact]
+	public void Preload_PassesOverBannerRequests()
+	{
+		Harness.Start("AdsTest");
+		Harness.Run("wait 7");
+		Manager.Init(new[] { new PELNODORAdRequest(PELNODORAdManager.AdType.BANNER, "Top Banner"), new PELNODORAdRequest(PELNODORAdManager.AdType.INTERSTITIAL, "Interstitial") });
+		Assert.Contains("ProcessPlacementQueue pelnodorAdRequest : Interstitial", Harness.Run("wait 1"));
 	}
 
 	// An AdMob rewarded close re-queues its placement and every other rewarded placement that no
