@@ -40,6 +40,7 @@ public class BodyPart : MonoBehaviour
     {
         _body = GetComponent<Rigidbody>();
         _cachedTransform = transform;
+        _prevPosition = transform.position;
         _posSaver = GetComponent<PositionSaver3>();
         _joint = GetComponent<ConfigurableJoint>();
         // Saves the current local position as the pose that Restore and KeepLocalPosition return

@@ -142,9 +142,9 @@ public class CameraMovement : MonoBehaviour
         float top = _bounds.center.z + _bounds.extents.z;
         float bottom = _bounds.center.z - _bounds.extents.z;
 
-        if (b.center.x + b.extents.x > left)
+        if (b.center.x - b.extents.x > left)
         {
-            if (b.center.x - b.extents.x < right)
+            if (b.center.x + b.extents.x < right)
             {
                 if (b.center.z + b.extents.z < top)
                 {
@@ -163,5 +163,6 @@ public class CameraMovement : MonoBehaviour
         target.z = _transform.position.z;
         // Allows the target half a view width beyond either x limit.
         target.x = Mathf.Clamp(target.x, minX - _camWidth, _camWidth + maxX);
+        _transform.position = target;
     }
 }

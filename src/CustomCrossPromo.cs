@@ -189,6 +189,7 @@ public class CustomCrossPromo : MonoBehaviour
                     // launches; the third raises the counter to 4 and records it as LastIndex.
                     if (currentFrequency > int.Parse(frequencys[SelectedIndex]))
                     {
+                        currentFrequency = 1;
                         PlayerPrefs.SetInt("currentFrequency", 1);
                         PlayerPrefs.SetInt("LastIndex", indexList[0]);
                     }
@@ -205,6 +206,7 @@ public class CustomCrossPromo : MonoBehaviour
                     currentFrequency++;
                     if (currentFrequency > int.Parse(frequencys[SelectedIndex]))
                     {
+                        currentFrequency = 1;
                         PlayerPrefs.SetInt("currentFrequency", 1);
                         PlayerPrefs.SetInt("LastIndex", indexList[i]);
                     }

@@ -44,9 +44,9 @@ public class CustomLocalization : MonoBehaviour
 		{
 			Localization.language = "Russian";
 		}
-        else if (Application.systemLanguage == SystemLanguage.Chinese)
+        else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
 		{
-			// Every SystemLanguage.Chinese device gets simplified Chinese.
+			// Every Chinese device, simplified or traditional, gets simplified Chinese.
 			Localization.language = "ChineseSimplified";
 		}
         else if (Application.systemLanguage == SystemLanguage.Korean)

@@ -51,7 +51,7 @@ public class Data_CrossPromo : MonoBehaviour
 
         path = Path.Combine(Application.persistentDataPath, "SettingsCrossPromo.txt");
 		File.WriteAllBytes(path, www.bytes);
-        StreamReader reader = new StreamReader(path);
+        using StreamReader reader = new StreamReader(path);
         while (!reader.EndOfStream)
         {
 

@@ -609,7 +609,7 @@ public class UIManager : MonoBehaviour
 	/// </summary>
 	IEnumerator loadingUnderHood(System.Action loadAction)
 	{
-		float a = backroundImage.color.a;
+		float a = 0;
 		backroundImage.gameObject.SetActive(true);
 		backroundImage.color = Color.clear;
 		ShowLogo();

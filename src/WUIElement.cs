@@ -77,9 +77,7 @@ public class WUIElement : MonoBehaviour
         float sizeY = sprite.rect.height / sprite.pixelsPerUnit / 2;
 
         sizeX *= Mathf.Abs(transform.localScale.x);
-        // The y size is scaled by localScale.x, not y, so a non-uniform scale changes the vertical
-        // margin only through x.
-        sizeY *= Mathf.Abs(transform.localScale.x);
+        sizeY *= Mathf.Abs(transform.localScale.y);
 
         // The layout is rebuilt from the main camera's size every time, so it follows aspect or
         // zoom changes.
@@ -94,6 +92,7 @@ public class WUIElement : MonoBehaviour
                 pos.y = +halfBounds.y - sizeY - offset.y;
                 break;
             case TextAnchor.UpperCenter:
+                pos.y = +halfBounds.y - sizeY - offset.y;
                 break;
             case TextAnchor.UpperRight:
                 pos.x = +halfBounds.x - sizeX - offset.x;

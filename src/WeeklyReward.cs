@@ -78,6 +78,7 @@ public class WeeklyReward : MonoBehaviour
         timer = timeTillNext;
         coinTextRB.text = Game.SaveData.coins.ToString();
         readyToReward = reward25;
+        closing = false;
         gameObject.SetActive(true);
         if (!readyToReward)
             InvokeRepeating("SetTimer", 0, 1);
@@ -123,9 +124,9 @@ public class WeeklyReward : MonoBehaviour
             claimCharButton.SetActive(false); 
             closeButton.SetActive(true);
             // After a claim, the countdown restarts from 24 hours.
-            timer = new TimeSpan(24, 0, 0, 0, 0);
+            timer = new TimeSpan(24, 0, 0);
             SetTimer();
-            InvokeRepeating("SetTimer", 0, 1);
+            InvokeRepeating("SetTimer", 1, 1);
             
             timers.SetActive(true);
         }
@@ -206,7 +207,8 @@ public class WeeklyReward : MonoBehaviour
             Close();
             RewardWithCharacter();
         }
-        else StartCoroutine(GiftAnimation(amount));
+        // Run by the game, so closing the panel before the last coin lands does not stop it.
+        else Game.Instance.StartCoroutine(GiftAnimation(amount));
     }
 
     IEnumerator GiftAnimation(int total = 100)

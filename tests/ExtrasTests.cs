@@ -80,6 +80,16 @@ public class ExtrasTests : IDisposable
 		Assert.Contains(Game.DB.charachters, c => c.unlocked && c.name == Game.UI.prizeMenu.prizeText.text);
 		Assert.Equal(20, Game.coins);
 		Assert.False(Find("Canvas/weeklyReward").activeSelf);
+
+		// Closed before the coins land: they are still added and saved; shown again, it closes.
+		Game.SaveData.lastLoginDay = Today(-1);
+		Game.SaveGame();
+		Relaunch();
+		Harness.Run("wait 1", "click Canvas/weeklyReward/claim", "click Canvas/weeklyReward/close", "wait 3");
+		Assert.Contains("\"coins\":40", PlayerPrefs.GetString("save", ""));
+		Find("Canvas/weeklyReward").GetComponent<WeeklyReward>().Show(6, false, TimeSpan.FromHours(1));
+		Harness.Run("click Canvas/weeklyReward/close", "wait 1");
+		Assert.False(Find("Canvas/weeklyReward").activeSelf);
 	}
 
 	// The streak grows on consecutive days, wraps after day 7 and restarts after a missed day; the
@@ -217,6 +227,7 @@ public class ExtrasTests : IDisposable
 	[InlineData(SystemLanguage.German, "PLAY", "SPIELEN")]
 	[InlineData(SystemLanguage.Thai, "PLAY", "เล่น")]
 	[InlineData(SystemLanguage.Vietnamese, "PLAY", "CHƠI")]
+	[InlineData(SystemLanguage.ChineseTraditional, "PLAY", "开始")]
 	[InlineData(SystemLanguage.Italian, "PLAY", "PLAY")]
 	[InlineData(SystemLanguage.French, "NO SUCH KEY", "NO SUCH KEY")]
 	public void LocalizationFallsBackToEnglish(SystemLanguage language, string key, string expected)
@@ -240,14 +251,14 @@ public class ExtrasTests : IDisposable
 		Assert.InRange(board.localEulerAngles.z, 45f, 55f);
 	}
 
-	// The camera is 11.25 by 20 units; a 1-unit sprite stays half its size (scaled by x) plus the
-	// offset inside the edge of its anchor; centred axes are left alone.
+	// The camera is 11.25 by 20 units; a 1-unit sprite stays half its scaled size plus the offset
+	// inside the edge of its anchor; centred axes are left alone.
 	[Theory]
 	[InlineData(TextAnchor.UpperLeft, 1f, -4.925f, 9.2f)]
-	[InlineData(TextAnchor.UpperCenter, 1f, 3f, 3f)]
+	[InlineData(TextAnchor.UpperCenter, 1f, 3f, 9.2f)]
 	[InlineData(TextAnchor.MiddleRight, 1f, 4.925f, 3f)]
 	[InlineData(TextAnchor.LowerCenter, 1f, 3f, -9.2f)]
-	[InlineData(TextAnchor.LowerRight, 2f, 4.425f, -8.7f)]
+	[InlineData(TextAnchor.LowerRight, 2f, 4.425f, -9.2f)]
 	public void ArrowsAreLaidOutByAnchor(TextAnchor anchor, float scale, float x, float y)
 	{
 		Harness.Start("MainScene");

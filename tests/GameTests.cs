@@ -461,5 +461,9 @@ public class GameTests
 		Assert.False(Game.Camera.IsVisible(new Bounds(RiderPos + new Vector3(200f, 0f, -200f), one)));
 		Assert.True(Game.Camera.IsInside(new Bounds(new Vector3(500f, 0f, 500f), one)));
 		Assert.False(Game.Camera.IsInside(new Bounds(new Vector3(0f, 0f, 1500f), one)));
+		Assert.False(Game.Camera.IsInside(new Bounds(new Vector3(1000f, 0f, 0f), one)));
+		float z = Game.Camera.camPosition.z;
+		Game.Camera.SetTarget(new Vector3(50f, 2f, 0f));
+		Assert.Equal(new Vector3(5.625f, 2f, z), Game.Camera.camPosition);
 	}
 }

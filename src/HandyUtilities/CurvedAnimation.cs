@@ -73,11 +73,11 @@ namespace HandyUtilities
         public void Start()
         {
             m_isAnimating   = true;
-            m_time          = m_firstFrame.time;
             if ( !m_inited )
             {
                 Init();
             }
+            m_time          = m_firstFrame.time;
         }
 
         /// <summary>
