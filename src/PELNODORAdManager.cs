@@ -1073,8 +1073,8 @@ public class PELNODORAdManager : MonoBehaviour
 		{
 			onFirebaseSuccess();
 		}
-		// Failure also starts processing, so ads load with the priorities already held; a run a
-		// show call already started is left to go on.
+		// Failure also starts processing, so ads load with the priorities already held; a run
+		// that a show call already started goes on alone.
 		if (!processing)
 		{
 			ProcessPlacementQueue();
