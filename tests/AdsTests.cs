@@ -4,7 +4,7 @@ using System.Text.Json;
 using Xunit;
 
 /// <summary>
-/// The ads test screen (jobs 24-27) through the AdsTest scene, and the rules PELNODORAdManager's
+/// The ads test screen through the AdsTest scene, and the rules PELNODORAdManager's
 /// preloading rests on. The scene's configs: every network has every placement; AdMob's
 /// "Interstitial" unit is empty; Unity Ads placements are autoCached. The shipped remote config
 /// orders ADMOB 1, AUDIENCENETWORK 2, APPLOVIN 3, CHARTBOOST 4, UNITYADS 5.
@@ -47,7 +47,7 @@ public class AdsTests : IDisposable
 		return path;
 	}
 
-	// Job 24: the config status shows, then each placement's rows fill in priority order: F for
+	// The config status shows, then each placement's rows fill in priority order: F for
 	// the networks that failed, Y for the one that cached.
 	[Fact]
 	public void Preload_ShowsConfigStatusAndFillsRowsInPriorityOrder()
@@ -64,7 +64,7 @@ public class AdsTests : IDisposable
 			Assert.Contains("text Canvas/group" + group + "/admob: 1-Admob: Y", screen);
 	}
 
-	// Job 25: the ready network shows the ad, opened and closed follow, and the placement loads
+	// The ready network shows the ad, opened and closed follow, and the placement loads
 	// again.
 	[Fact]
 	public void Show_InterstitialAndRewardedVideo_OpenCloseAndPreloadAgain()
@@ -85,7 +85,7 @@ public class AdsTests : IDisposable
 		Assert.Contains("OnRewardVideoCached : ADMOB, placement: Watch Video", video.Substring(closed));
 	}
 
-	// Job 26: banners at the top and bottom, hidden, destroyed, and loaded anew after destroy.
+	// Banners at the top and bottom, hidden, destroyed, and loaded anew after destroy.
 	[Fact]
 	public void Banners_TopBottomHideDestroy()
 	{
@@ -105,7 +105,7 @@ public class AdsTests : IDisposable
 		Assert.DoesNotContain("banner destroyed", again);
 	}
 
-	// Job 27: the remote file reorders the networks (names in any case) and switches banners
+	// The remote file reorders the networks (names in any case) and switches banners
 	// off; a missing file raises the failure and preloading still starts with the defaults.
 	[Fact]
 	public void RemotePriorities_ReorderAndSwitchBannersOff_MissingFileFails()

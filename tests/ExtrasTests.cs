@@ -47,7 +47,6 @@ public class ExtrasTests : IDisposable
 		return DateTime.Now.AddDays(days).ToString("yyyy-MM-dd");
 	}
 
-	// Job 16
 	[Fact]
 	public void DailyRewardClaimsCoinsAndOnDayFiveACharacter()
 	{
@@ -115,7 +114,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(expected != 5, Find("Canvas/weeklyReward/claim").activeSelf);
 	}
 
-	// Job 17
 	[Fact]
 	public void CrossPromoShowsFromTheSecondLaunch()
 	{
@@ -213,7 +211,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(0, CustomCrossPromo.SelectedIndex);
 	}
 
-	// Job 18
 	[Fact]
 	public void SystemLanguagePicksTheLabels()
 	{
@@ -236,7 +233,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(expected, Local.Localize(key));
 	}
 
-	// Job 21
 	[Fact]
 	public void HoldingAnArrowTurnsTheBoard()
 	{
@@ -273,7 +269,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(y, element.transform.localPosition.y, 3);
 	}
 
-	// Job 22
 	[Fact]
 	public void PopupShrinksIntoItsButtonAndGrowsBack()
 	{
@@ -296,7 +291,6 @@ public class ExtrasTests : IDisposable
 		Assert.Equal(origin, popup.rectTransform.anchoredPosition);
 	}
 
-	// Job 23
 	[Fact]
 	public void WaveTilesLieEndToEndAndCostALife()
 	{

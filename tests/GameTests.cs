@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's jobs (1-15, 19, 20) through the host, as a player types them, and the rules they
-/// rest on. MainScene: walls of layer-13 tiles cross the rider's first heading at 40, 100 and 160
+/// The game through the host, as a player types it, and the rules it
+/// rests on. MainScene: walls of layer-13 tiles cross the rider's first heading at 40, 100 and 160
 /// units; coins lie along it from 4 units on, a heart at 28.
 /// </summary>
 public class GameTests
@@ -35,7 +35,6 @@ public class GameTests
 		return Harness.Run("wait 2.5", "screen");
 	}
 
-	// Job 1
 	[Fact]
 	public void Splash_ShowsLogoAndSound_ThenLoadsMainScene()
 	{
@@ -48,7 +47,6 @@ public class GameTests
 		Assert.Null(Find("Splash"));
 	}
 
-	// Job 2
 	[Fact]
 	public void Launch_ShowsStartScreenWithLogoCoinsTwoHeartsAndTableLabels()
 	{
@@ -61,7 +59,6 @@ public class GameTests
 		Assert.Contains("text Canvas/startScreen/gift/Text: FREE GIFT", screen);
 	}
 
-	// Job 3
 	[Fact]
 	public void Play_CountsThreeTwoOne_ThenRiderMovesWithScoreAndPauseButton()
 	{
@@ -78,7 +75,7 @@ public class GameTests
 		Assert.EndsWith("active True", Harness.Run("find Canvas/topBar/pause_button").Trim());
 	}
 
-	// Job 4: keys on desktop, screen halves on android, taps with one-touch controls; the heading
+	// Keys on desktop, screen halves on android, taps with one-touch controls; the heading
 	// turns, the rider leaves the diagonal and the camera follows.
 	[Theory]
 	[InlineData("desktop", false, "hold Horizontal 1 0.3", 1)]
@@ -104,7 +101,7 @@ public class GameTests
 			Assert.NotEqual(0f, Mathf.DeltaAngle(0f, Game.Player._meshTransform.localEulerAngles.x));
 	}
 
-	// Job 5: wall 40 costs a life and the heart blinks; wall 100 comes while flickering and is
+	// Wall 40 costs a life and the heart blinks; wall 100 comes while flickering and is
 	// ignored; wall 160 takes the last life, the rider pancakes and game over shows the best.
 	[Fact]
 	public void Obstacles_CostLives_FlickerIgnoresHits_LastLifePancakes()
@@ -149,7 +146,7 @@ public class GameTests
 		Assert.Equal(!ends, Game.isPlaying);
 	}
 
-	// Job 6: circling past 3.2 s drops three bombs; they fall, explode and leave smoke.
+	// Circling past 3.2 s drops three bombs; they fall, explode and leave smoke.
 	[Fact]
 	public void Bombs_CirclingDropsBombsThatExplodeAndSmoke()
 	{
@@ -181,7 +178,7 @@ public class GameTests
 		Assert.Equal(kills, Find("Player/gore").activeSelf);
 	}
 
-	// Job 7: coins fly to the counter (under the camera), then balance and score rise by one each;
+	// Coins fly to the counter (under the camera), then balance and score rise by one each;
 	// the heart flies too.
 	[Fact]
 	public void Coins_FlyToTheCounter_AddCoinAndPoint_HeartFlies()
@@ -215,7 +212,7 @@ public class GameTests
 		Assert.Equal(picked, coin.isPickedUp);
 	}
 
-	// Job 8: wide scores shrink.
+	// Wide scores shrink.
 	[Theory]
 	[InlineData(999, 1f)]
 	[InlineData(1000, 0.7f)]
@@ -229,7 +226,7 @@ public class GameTests
 		Assert.Equal(scale, Game.UI.scoreText.rectTransform.localScale.x);
 	}
 
-	// Job 8: game over shows TOP alone for a new best, else TOP and the best.
+	// Game over shows TOP alone for a new best, else TOP and the best.
 	[Theory]
 	[InlineData(0, "best_text: TOP\n")]
 	[InlineData(100, "best_text: TOP 100\n")]
@@ -243,7 +240,7 @@ public class GameTests
 		Assert.Equal(System.Math.Max(best, Game.score), Game.SaveData.bestScore);
 	}
 
-	// Job 9: pause stops the run; a tap on the overlay counts 3, 2, 1 in real time and resumes.
+	// Pause stops the run; a tap on the overlay counts 3, 2, 1 in real time and resumes.
 	[Fact]
 	public void Pause_StopsTheRun_OverlayTapCountsDownAndResumes()
 	{
@@ -281,7 +278,6 @@ public class GameTests
 		Assert.Equal(1f, Time.timeScale);
 	}
 
-	// Job 10
 	[Fact]
 	public void Retry_CoversTheScreen_ResetsRiderAndWorld_NewRunStarts()
 	{
@@ -304,7 +300,7 @@ public class GameTests
 		Assert.True(RiderPos.magnitude > 10f);
 	}
 
-	// Job 11: from the start or the game over screen; each toggle is saved; back returns there.
+	// From the start or the game over screen; each toggle is saved; back returns there.
 	[Theory]
 	[InlineData(false, "startScreen")]
 	[InlineData(true, "gameOver")]
@@ -327,7 +323,7 @@ public class GameTests
 		Assert.False(Find("Canvas/settings").activeSelf);
 	}
 
-	// Job 12: the selector swaps the rider to an unlocked character and saves; a locked one is
+	// The selector swaps the rider to an unlocked character and saves; a locked one is
 	// only shown; back returns to the start screen.
 	[Fact]
 	public void Selector_SwapsToUnlocked_NotLocked_BackReturns()
@@ -362,7 +358,6 @@ public class GameTests
 		Assert.False(board.parent.gameObject.activeSelf);
 	}
 
-	// Job 13
 	[Fact]
 	public void FreeGift_AddsCoinsWithCounterPop()
 	{
@@ -379,7 +374,7 @@ public class GameTests
 		Assert.Equal(1f, Game.UI.coinText.rectTransform.localScale.x, 2);
 	}
 
-	// Job 14: share slides the photo frame in; sharing writes share.jpg and calls NativeShare on
+	// Share slides the photo frame in; sharing writes share.jpg and calls NativeShare on
 	// android and logs the message in the editor, and the frame stays; a tap on the panel slides it out.
 	[Theory]
 	[InlineData("editor")]
@@ -402,7 +397,7 @@ public class GameTests
 		Assert.False(Find("Canvas/sharePanel").activeSelf);
 	}
 
-	// Job 15: Escape goes back from a panel to the start screen.
+	// Escape goes back from a panel to the start screen.
 	[Theory]
 	[InlineData("settings", "settings")]
 	[InlineData("characters", "selector")]
@@ -416,7 +411,7 @@ public class GameTests
 		Assert.DoesNotContain("panel Canvas/" + panel, back);
 	}
 
-	// Job 19: coins, best, characters and settings survive a restart on the same data folder.
+	// Coins, best, characters and settings survive a restart on the same data folder.
 	[Fact]
 	public void Saving_SurvivesARestart()
 	{
@@ -440,7 +435,7 @@ public class GameTests
 		Assert.Contains("coin_text: " + coins, Harness.Run("wait 0.1", "screen"));
 	}
 
-	// Job 20: the size eases to its target, raising onSizeChange; visibility by the frustum and
+	// The size eases to its target, raising onSizeChange; visibility by the frustum and
 	// IsInside by the ground bounds.
 	[Fact]
 	public void Camera_SizeEases_VisibilityAndInsideByBounds()

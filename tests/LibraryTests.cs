@@ -5,13 +5,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Parts the game never calls (jobs 28-31), tested through their own calls.
+/// Parts the game never calls, tested through their own calls.
 /// </summary>
 public class LibraryTests
 {
 	static bool Near(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-3f; }
 
-	// Job 28: Timer fires on the frame its rate is reached and starts again from zero; a
+	// Timer fires on the frame its rate is reached and starts again from zero; a
 	// non-looping one stays quiet until Reset.
 	[Theory]
 	[InlineData(true)]
@@ -156,7 +156,7 @@ public class LibraryTests
 		Assert.False(body.isKinematic);
 	}
 
-	// Job 29: the diagonal in inches from the display metrics; 6 inches or more is a tablet.
+	// The diagonal in inches from the display metrics; 6 inches or more is a tablet.
 	[Theory]
 	[InlineData(1080, 1920, 420f, 5.245, false)]
 	[InlineData(1600, 2560, 320f, 9.434, true)]
@@ -184,7 +184,7 @@ public class LibraryTests
 	{
 	}
 
-	// Job 30: Instance is the one last set.
+	// Instance is the one last set.
 	[Fact]
 	public void EditorSettings_InstanceIsTheOneSet()
 	{
@@ -204,7 +204,7 @@ public class LibraryTests
 		return db;
 	}
 
-	// Job 31: removed characters are dropped, saved entries load by index (defaults always
+	// Removed characters are dropped, saved entries load by index (defaults always
 	// unlocked), missing entries are seeded from the inspector values, and Save writes back.
 	[Fact]
 	public void Database_LoadSeedsMissingAndSaveWritesBack()
