@@ -39,14 +39,14 @@ public class AudienceNetworkAdController :BaseAdController {
 		// Three passes, one per ad type; a duplicate name within a type throws in Dictionary.Add.
 		foreach (AdnetworkPlacement adnetworkPlacement in audienceNetworkAdConfig.placements) {
 			if (adnetworkPlacement.adType == PELNODORAdManager.AdType.INTERSTITIAL) {
-				FANInterstitial fANInterstitial = new FANInterstitial (adnetworkPlacement, this);
-				interstitialDict.Add (adnetworkPlacement.name, fANInterstitial);
+				FANInterstitial fanInterstitial = new FANInterstitial (adnetworkPlacement, this);
+				interstitialDict.Add (adnetworkPlacement.name, fanInterstitial);
 			}
 		}
 		foreach (AdnetworkPlacement adnetworkPlacement in audienceNetworkAdConfig.placements) {
 			if (adnetworkPlacement.adType == PELNODORAdManager.AdType.REWARD_VIDEO) {
-				FANRewardVideo fANRewardVideo = new FANRewardVideo (adnetworkPlacement, this);
-				rewardVideoDict.Add (adnetworkPlacement.name, fANRewardVideo);
+				FANRewardVideo fanRewardVideo = new FANRewardVideo (adnetworkPlacement, this);
+				rewardVideoDict.Add (adnetworkPlacement.name, fanRewardVideo);
 			}
 		}
 	}
@@ -147,10 +147,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	}
 
 	public override void CacheInterstitial (AdnetworkPlacement placement) {
-		FANInterstitial fANInterstitial = null;
+		FANInterstitial fanInterstitial = null;
 		if (interstitialDict.ContainsKey (placement.name)) {
-			fANInterstitial = interstitialDict [placement.name];
-			fANInterstitial.CacheInterstitial ();
+			fanInterstitial = interstitialDict [placement.name];
+			fanInterstitial.CacheInterstitial ();
 		} else {
 			// Unknown placements are logged, not thrown, unlike the AppLovin adapter.
 			Debug.LogError ("No such interstitial key exists : " + placement);
@@ -158,10 +158,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	}
 
 	public override void CacheRewardedVideo (AdnetworkPlacement placement) {
-		FANRewardVideo fANRewardVideo = null;
+		FANRewardVideo fanRewardVideo = null;
 		if (rewardVideoDict.ContainsKey (placement.name)) {
-			fANRewardVideo = rewardVideoDict [placement.name];
-			fANRewardVideo.CacheRewardedVideo ();
+			fanRewardVideo = rewardVideoDict [placement.name];
+			fanRewardVideo.CacheRewardedVideo ();
 		} else {
 			Debug.LogError ("No such reward video key exists : " + placement);
 		}
@@ -177,10 +177,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	}
 
 	public override bool IsInterstitialReady (AdnetworkPlacement adnetworkPlacement) {
-		FANInterstitial fANInterstitial = null;
+		FANInterstitial fanInterstitial = null;
 		if (interstitialDict.ContainsKey (adnetworkPlacement.name)) {
-			fANInterstitial = interstitialDict [adnetworkPlacement.name];
-			return fANInterstitial.IsInterstitialReady ();
+			fanInterstitial = interstitialDict [adnetworkPlacement.name];
+			return fanInterstitial.IsInterstitialReady ();
 		} else {
 			Debug.LogError ("No such interstitial key exists : " + adnetworkPlacement.name);
 		}
@@ -188,10 +188,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	}
 
 	public override bool IsRewardVideoReady (AdnetworkPlacement adnetworkPlacement) {
-		FANRewardVideo fANRewardVideo = null;
+		FANRewardVideo fanRewardVideo = null;
 		if (rewardVideoDict.ContainsKey (adnetworkPlacement.name)) {
-			fANRewardVideo = rewardVideoDict [adnetworkPlacement.name];
-			return fANRewardVideo.IsRewardVideoReady ();
+			fanRewardVideo = rewardVideoDict [adnetworkPlacement.name];
+			return fanRewardVideo.IsRewardVideoReady ();
 		} else {
 			Debug.LogError ("No such interstitial key exists : " + adnetworkPlacement.name);
 		}
@@ -199,10 +199,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	}
 
 	public override void ShowInterstitial (string placement) {
-		FANInterstitial fANInterstitial = null;
+		FANInterstitial fanInterstitial = null;
 		if (interstitialDict.ContainsKey (placement)) {
-			fANInterstitial = interstitialDict [placement];
-			fANInterstitial.ShowInterstitial ();
+			fanInterstitial = interstitialDict [placement];
+			fanInterstitial.ShowInterstitial ();
 		} else {
 			Debug.LogError ("No such interstitial key exists : " + placement);
 		}
@@ -212,10 +212,10 @@ public class AudienceNetworkAdController :BaseAdController {
 	/// An unknown reward placement does nothing and logs nothing.
 	/// </summary>
 	public override void ShowRewardBasedVideo (string placement) {
-		FANRewardVideo fANRewardVideo = null;
+		FANRewardVideo fanRewardVideo = null;
 		if (rewardVideoDict.ContainsKey (placement)) {
-			fANRewardVideo = rewardVideoDict [placement];
-			fANRewardVideo.ShowRewardBasedVideo ();
+			fanRewardVideo = rewardVideoDict [placement];
+			fanRewardVideo.ShowRewardBasedVideo ();
 		}
 	}
 }

@@ -246,15 +246,15 @@ public class BaseAdController : MonoBehaviour
     /// </summary>
     public AdnetworkPlacement GetAdnetworkByPlacement(string placement, PELNODORAdManager.AdType adType)
     {
-        AdnetworkPlacement adnetwork = null;
+        AdnetworkPlacement matchingPlacement = null;
         foreach (AdnetworkPlacement adnetworkPlacement in adnetworkConfig.placements)
         {
             if (adnetworkPlacement.adType == adType && adnetworkPlacement.name.Equals(placement))
             {
-                adnetwork = adnetworkPlacement;
+                matchingPlacement = adnetworkPlacement;
                 break;
             }
         }
-        return adnetwork;
+        return matchingPlacement;
     }
 }

@@ -91,12 +91,12 @@ public class CustomCrossPromo : MonoBehaviour
         AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
         AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
 
-        AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
-        int size = launchIntent.Call<int>("size");
+        AndroidJavaObject installedPackages = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+        int size = installedPackages.Call<int>("size");
 
         for (int i = 0; i < size; i++)
         {
-            AndroidJavaObject value = launchIntent.Call<AndroidJavaObject>("get", i);
+            AndroidJavaObject value = installedPackages.Call<AndroidJavaObject>("get", i);
             string name = value.Get<string>("packageName");
             if (0 == name.CompareTo(package))
                 return true;

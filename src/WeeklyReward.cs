@@ -29,7 +29,7 @@ public class WeeklyReward : MonoBehaviour
     public GameObject claimButton;
     public GameObject closeButton;
     public GameObject claimCharButton;
-    private int d;
+    private int claimDay;
     public Text levelText;
     public Text coinTextRB;
     public Text mins, secs, hours;
@@ -85,7 +85,7 @@ public class WeeklyReward : MonoBehaviour
         // The strip starts at day min(days, 3). For example, days = 5 shows days 3, 4, 5, … with 3
         // to 5 marked pink as reached.
         int curDay = days < 3 ? days : 3;
-        d = days;
+        claimDay = days;
         for (int i = 0; i < (toggles.Length); i++)
         {
             GameObject toggle = toggles[i];
@@ -118,7 +118,7 @@ public class WeeklyReward : MonoBehaviour
         if (readyToReward)
         {
             Game.Sound.Play(Game.Sound.coin);
-            Reward(GetRewardAmount(d));
+            Reward(GetRewardAmount(claimDay));
             readyToReward = false;
             claimButton.SetActive(false);
             claimCharButton.SetActive(false); 
