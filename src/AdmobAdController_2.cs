@@ -32,8 +32,7 @@ public class AdmobAdController2 : AdmobAdController
         {
             if(placement.adType == PELNODORAdManager.AdType.BANNER)
             {
-                AdmobBannerView admobBannerView = new AdmobBannerView(placement.unitId, placement.name, onBannerCached, onBannerCacheFailed, this);
-                bannerViewDict.Add(placement.name, admobBannerView);
+                bannerViewDict.Add(placement.name, new AdmobBannerView(placement.unitId, placement.name, onBannerCached, onBannerCacheFailed, this));
             }
         }
 
@@ -42,9 +41,8 @@ public class AdmobAdController2 : AdmobAdController
         {
             if (placement.adType == PELNODORAdManager.AdType.INTERSTITIAL)
             {
-                AdmobInterstitial admobInterstitialAd = new AdmobInterstitial(placement, this);
                 // Same rule as banners: a repeated INTERSTITIAL placement name throws here.
-                interstitialDict.Add(placement.name, admobInterstitialAd);
+                interstitialDict.Add(placement.name, new AdmobInterstitial(placement, this));
             }
         }
     }

@@ -193,17 +193,14 @@ public class Controller : MonoBehaviour
 	{
 		// Sweeps a radius-5 sphere 20 units down from 3 units ahead on layer 13, the same layer
 		// Update treats as obstacles. True means that layer has nothing below that point.
-		int numCast = Physics.SphereCastNonAlloc(new Ray(cachedTransform.position + cachedTransform.forward * 3f, Vector3.down), 5f, raycastCache, 20f, 1 << 13);
-		return numCast == 0;
+		return Physics.SphereCastNonAlloc(new Ray(cachedTransform.position + cachedTransform.forward * 3f, Vector3.down), 5f, raycastCache, 20f, 1 << 13) == 0;
 	}
 	public void FocusCamOnPlayer()
 	{
 		var p = _cachedTransform.position;
 		// The camera sits at the rider's ground point minus camOffset. Example: rider (5, y, 5)
 		// and offset (10, -20, 10) put the camera at (-5, 20, -5).
-		var target = new Vector3(p.x, 0f, p.z) - camOffset;
-
-		_camTransform.position = target;
+		_camTransform.position = new Vector3(p.x, 0f, p.z) - camOffset;
 
 	}
 	public void ResetPos()
@@ -237,8 +234,7 @@ public class Controller : MonoBehaviour
 		FocusCamOnPlayer();
 		_gore.gameObject.SetActive(false);
 		var p = _cachedTransform.position;
-		var target = new Vector3(p.x, 0f, p.z) - camOffset;
-		_camTransform.position = target;
+		_camTransform.position = new Vector3(p.x, 0f, p.z) - camOffset;
 		_board.isKinematic = true;
 		_boardPos.Restore();
 		anim.SetBool(isRidingHash, false);

@@ -73,8 +73,7 @@ public class CustomCrossPromo : MonoBehaviour
         currentDate = System.DateTime.Now;
         // The last-login time is stored as DateTime.ToBinary text; on first run the default is
         // now, so difference starts near zero.
-        long temp = Convert.ToInt64(PlayerPrefs.GetString("sysLastLogin", System.DateTime.Now.ToBinary().ToString()));
-        oldDate = DateTime.FromBinary(temp);
+        oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("sysLastLogin", System.DateTime.Now.ToBinary().ToString())));
         difference = currentDate.Subtract(oldDate);
         // Overwritten on every Awake, so difference measures the gap since the previous launch,
         // not since the last banner.
@@ -133,10 +132,9 @@ public class CustomCrossPromo : MonoBehaviour
 
             if (!checkPackageAppIsPresent(Bundleids[i]))
             {
-                int tempIndex = int.Parse(Indexs[i]);
                 // Index values are priority keys and must be unique among uninstalled apps, or
                 // Dictionary.Add throws.
-                temDic.Add(tempIndex, i);
+                temDic.Add(int.Parse(Indexs[i]), i);
 
             }
 

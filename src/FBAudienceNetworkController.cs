@@ -81,8 +81,7 @@ public class FBAudienceNetworkController : BaseController
 			bannerAdView = null;
 		}
 
-		AdView bannerAdView = new AdView(placementId, bannerSize);
-		this.bannerAdView = bannerAdView;
+		this.bannerAdView = new AdView(placementId, bannerSize);
 		// Shown once it has loaded, at the edge RepositionBanner asked for.
 		this.bannerAdView.AdViewDidLoad = ShowBanner;
 		this.bannerAdView.LoadAd();

@@ -921,8 +921,7 @@ public class PELNODORAdManager : MonoBehaviour
 		}
 		if (onInterstitialCached != null)
 		{
-			AdPriority adPriority = GetInterPriorityByAdNetwork(adNetwork);
-			onInterstitialCached(adNetwork, placement, adPriority);
+			onInterstitialCached(adNetwork, placement, GetInterPriorityByAdNetwork(adNetwork));
 		}
 	}
 
@@ -936,8 +935,7 @@ public class PELNODORAdManager : MonoBehaviour
 			DebugLog("*** AdNetwork OnInterstitialCacheFailed : *** adNetwork: " + adNetwork.ToString() + ", placement: " + placement);
 			if (onInterstitialCacheFailed != null)
 			{
-				AdPriority adPriority = GetInterPriorityByAdNetwork(adNetwork);
-				onInterstitialCacheFailed(adNetwork, placement, adPriority);
+				onInterstitialCacheFailed(adNetwork, placement, GetInterPriorityByAdNetwork(adNetwork));
 			}
 			PreloadInterstitial(placement);
 		}
@@ -961,8 +959,7 @@ public class PELNODORAdManager : MonoBehaviour
 		}
 		if (onRewardVideoCached != null)
 		{
-			AdPriority adPriority = GetRewardPriorityByAdNetwork(adNetwork);
-			onRewardVideoCached(adNetwork, placement, adPriority);
+			onRewardVideoCached(adNetwork, placement, GetRewardPriorityByAdNetwork(adNetwork));
 		}
 	}
 
@@ -974,8 +971,7 @@ public class PELNODORAdManager : MonoBehaviour
 			DebugLog("*** AdNetwork OnRewardVideoCacheFailed :*** " + placement);
 			if (onRewardVideoCacheFailed != null)
 			{
-				AdPriority adPriority = GetRewardPriorityByAdNetwork(adNetwork);
-				onRewardVideoCacheFailed(adNetwork, placement, adPriority);
+				onRewardVideoCacheFailed(adNetwork, placement, GetRewardPriorityByAdNetwork(adNetwork));
 			}
 			PreloadRewardVideo(placement);
 		}

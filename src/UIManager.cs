@@ -160,7 +160,7 @@ public class UIManager : MonoBehaviour
 		// Base gradient colors are kept so SetBackgroundGradient(float) changes only their alpha.
 		gradientBackground1 = backgroundGradientMat.GetColor("_Color");
 		gradientBackground2 = backgroundGradientMat.GetColor("_Color2");
-		sharePanel.GetComponent<DUIRaycaster>().onPointerDown += new System.Action(HidePhotoFrame);
+		sharePanel.GetComponent<DUIRaycaster>().onPointerDown += HidePhotoFrame;
 		coinRect = coinText.rectTransform.GetChild(0).GetComponent<RectTransform>();
 		// Both snapshots hold a CreateSnapShot texture until the Save methods replace them.
 		gameOverSnaphotSprite = Game.screenShotTaker.CreateSnapShot();
@@ -318,8 +318,7 @@ public class UIManager : MonoBehaviour
 		prizeMenu.Init();
 		settingsMenu.Init();
 		_backgroundColor = backroundImage.color;
-		var btns = FindObjectsOfType<Button>(true);
-		foreach (var btn in btns)
+		foreach (var btn in FindObjectsOfType<Button>(true))
 			btn.onClick.AddListener(() => Game.Sound.Play(Game.Sound.guiButton));
 
 	}
@@ -387,8 +386,7 @@ public class UIManager : MonoBehaviour
 			if (currentHalloweenChar >= halloweenChars.Count)
 				currentHalloweenChar = 0;
 			Game.SaveData.selectedCharacter = halloweenChars[currentHalloweenChar++].index;
-			Character c = Game.GetCurentCharachter();
-			Game.Player.SetCharacter(c);
+			Game.Player.SetCharacter(Game.GetCurentCharachter());
 		}
 		// Shrinks wide scores to fit: 1000 shows at 0.7 width and 10000 at 0.5.
 		float size = 1f;
@@ -457,7 +455,7 @@ public class UIManager : MonoBehaviour
 				// units, then keeps the screen aspect. Example: 1080x1920 at scale 1 gives
 				// 702x1248.
 				float height = (Screen.height * 0.65f) / canvas.transform.localScale.x;
-				float width = height * ((float)Screen.width / (float)Screen.height);
+				float width = height * ((float)Screen.width / Screen.height);
 
 				shareFrameRect.sizeDelta = new Vector2(width, height);
 				// The backing frame is 15 units larger on each side; the still-photo sizes below
@@ -625,8 +623,7 @@ public class UIManager : MonoBehaviour
 
 	IEnumerator ShowingBackgound(float a)
 	{
-		Color startColor = Color.clear;
-		backroundImage.color = startColor;
+		backroundImage.color = Color.clear;
 		backroundImage.gameObject.SetActive(true);
 		Color c = _backgroundColor;
 		c.a = a;

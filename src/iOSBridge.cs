@@ -16,8 +16,7 @@ public class iOSBridge : MonoBehaviour {
     /// </summary>
     public static string  GetLanguage()
     {
-        string language = string.Empty;
-        return language;
+        return string.Empty;
 
     }
 
@@ -32,7 +31,6 @@ public class iOSBridge : MonoBehaviour {
 
 	public static string HelloWorldString ()
 	{
-		string helloWorldString = string.Empty;
-		return helloWorldString;
+		return string.Empty;
 	}
 }
