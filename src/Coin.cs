@@ -99,7 +99,7 @@ public class Coin : EnvironmentObject {
 				OnPickUp();
 				isVisible = false;
 				// Moved far below the scene so the spent coin is out of view until it is reused.
-				cachedTransform.position = new Vector3(0f, -1000f, 0f);
+				cachedTransform.position = EnvironmentManager.hiddenPos;
 				cachedTransform.localScale = Vector3.one;
 				if(type == Type.Coin || type == Type.Heart){
 					cachedTransform.SetParent(null);

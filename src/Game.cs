@@ -14,7 +14,7 @@ public class Game : MonoBehaviour
 	public bool trailerMode;
 
 	// The lives a run starts with: the two hearts the start screen shows.
-	const int StartLifes = 2;
+	public const int StartLifes = 2;
 
 	public static UIManager UI { get; private set; }
 	public static Controller Player { get; private set; }

@@ -777,7 +777,7 @@ public class UIManager : MonoBehaviour
 	public void ShowStartScreen()
 	{
 		Game.Sound.PlayIntroMusic();
-		lifebar.SetLifes(2);		
+		lifebar.SetLifes(Game.StartLifes);		
 		startScreen.Show();
 		ShowScore(true);
 		bestText.gameObject.SetActive(false);
