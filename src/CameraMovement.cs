@@ -129,7 +129,7 @@ public class CameraMovement : MonoBehaviour
                 onSizeChange.RaiseEvent(_savedSize);
             }
         }
-        GeometryUtilityUser.CalculateFrustumPlanes(_cam, ref CachedPlanes);
+        GeometryUtility.CalculateFrustumPlanes(_cam, CachedPlanes);
     }
 
     /// <summary>
