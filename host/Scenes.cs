@@ -19,7 +19,7 @@ public static partial class Scenes
 	{
 		Camera("Main Camera");
 		var splash = Node("Splash", null);
-		var anim = splash.AddComponent<SplashAnim>();
+		splash.AddComponent<SplashAnim>();
 		splash.AddComponent<AudioSource>().clip = Clip("splash");
 		Node("Logo", splash.transform).SetActive(false);
 		Label("Text", splash.transform, "Games").gameObject.SetActive(false);
@@ -40,8 +40,7 @@ public static partial class Scenes
 
 	public static RectTransform Rect(string name, Transform parent, float width = 100f, float height = 100f)
 	{
-		var go = Node(name, parent, typeof(RectTransform));
-		var rect = go.GetComponent<RectTransform>();
+		var rect = Node(name, parent, typeof(RectTransform)).GetComponent<RectTransform>();
 		rect.sizeDelta = new Vector2(width, height);
 		return rect;
 	}

@@ -109,8 +109,7 @@ namespace UnityEngine
 				Send(c, c.messages.Start);
 			}
 
-			var list = updatables.ToArray();
-			foreach (var c in list)
+			foreach (var c in updatables.ToArray())
 				if (Ready(c) && c.messages.Update != null)
 					Send(c, c.messages.Update);
 
@@ -231,8 +230,7 @@ namespace UnityEngine
 				Physics.bodies.Add(rb);
 			else if (c is Collider2D c2)
 				colliders2D.Add(c2);
-			var m = c.messages;
-			if (m.Update != null)
+			if (c.messages.Update != null)
 				updatables.Add(c);
 		}
 
